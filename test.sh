@@ -1,0 +1,47 @@
+#!/bin/bash
+# Installs what is missing, builds ValteMex.sln and runs every tests/*.Tests assembly under Mono.
+set -u
+cd "$(dirname "$0")"
+
+PACKAGES="mono-devel xvfb xauth libgdiplus sqlite3"
+missing=$(for p in $PACKAGES; do dpkg -s "$p" >/dev/null 2>&1 || echo "$p"; done)
+if [ -n "$missing" ]; then
+    apt-get update -q >/dev/null && DEBIAN_FRONTEND=noninteractive apt-get install -y -q $missing >/dev/null || exit 1
+fi
+
+dotnet build ValteMex.sln -c Release -nologo -v q || { echo "build failed"; exit 1; }
+
+STARTED=()
+cleanup() { for pid in "${STARTED[@]}"; do kill "$pid" 2>/dev/null; done; }
+trap cleanup EXIT
+
+if [ -z "${DISPLAY:-}" ]; then
+    Xvfb :97 -screen 0 1280x1024x24 -nolisten tcp >/dev/null 2>&1 &
+    STARTED+=($!)
+    export DISPLAY=:97
+    sleep 1
+fi
+export MONO_IOMAP=all
+
+RUNNER="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
+passed=0
+failed=0
+for dll in tests/*.Tests/bin/Release/*.Tests.dll; do
+    log=$(mktemp)
+    mono "$RUNNER" "$dll" -noshadow -nologo 2>&1 | tee "$log"
+    summary=$(grep -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+" "$log" | tail -1)
+    if [ -z "$summary" ]; then
+        failed=$((failed + 1))
+    else
+        total=$(sed -E 's/.*Total: ([0-9]+).*/\1/' <<<"$summary")
+        errors=$(sed -E 's/.*Errors: ([0-9]+).*/\1/' <<<"$summary")
+        fails=$(sed -E 's/.*Failed: ([0-9]+).*/\1/' <<<"$summary")
+        skipped=$(sed -E 's/.*Skipped: ([0-9]+).*/\1/' <<<"$summary")
+        passed=$((passed + total - fails - skipped))
+        failed=$((failed + fails + errors))
+    fi
+    rm -f "$log"
+done
+
+echo "$passed passed, $failed failed"
+[ "$failed" -eq 0 ]
