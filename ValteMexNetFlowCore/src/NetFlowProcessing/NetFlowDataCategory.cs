@@ -1,0 +1,12 @@
+namespace ValteMex.NetFlow.Core.NetFlowProcessing
+{
+    public enum NetFlowDataCategory
+    {
+        None,
+        Applications,
+        Endpoints,
+        Domains,
+        Protocols,
+        Conversations
+    }
+}
