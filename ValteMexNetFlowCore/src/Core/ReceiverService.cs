@@ -47,16 +47,19 @@ namespace ValteMex.NetFlow.Core
         {
             if (Running)
                 return;
+            UdpClient client = new UdpClient(AddressFamily.InterNetwork) { ExclusiveAddressUse = true };
             try
             {
-                _client = new UdpClient(new IPEndPoint(IPAddress.Any, Port));
+                client.Client.Bind(new IPEndPoint(IPAddress.Any, Port));
             }
             catch (Exception ex) when (ex is SocketException || ex is ArgumentOutOfRangeException)
             {
+                client.Close();
                 _log.ErrorFormat("NTA Core: Cannot listen on port {0}: {1}", Port, ex.Message);
                 CriticalError?.Invoke(this, new ReceiverExceptionEventArgs(ex));
                 return;
             }
+            _client = client;
             _thread = new Thread(Receive) { IsBackground = true, Name = "NetFlow receiver" };
             _thread.Start(_client);
         }
