@@ -197,6 +197,10 @@ namespace CredentialSetManager
             // Reuses the plain community result and appends the dynamic IP flag as a third
             // element.
             string[] tempValues = BuildCommunityStringCredentials(deviceName, devicesTable, communityString, communityTable);
+            if (tempValues == null)
+            {
+                return null;
+            }
             credentialsValues[0] = tempValues[0];
             credentialsValues[1] = tempValues[1];
             credentialsValues[2] = ifUsesDynamicIPAddress.ToString();
@@ -347,22 +351,18 @@ namespace CredentialSetManager
             string privType = String.Empty;
             string privPassword = String.Empty;
 
-            // Gets credentials for the Private set for this group
-            username = privateRow.ItemArray[3].ToString();
-            // Column positions are fixed: 2 password, 3 user name, 4 context, 5 auth type, 6 priv
-            // type, 7 auth key, 8 priv key, 9 priv password. Changing the table's column order
-            // changes what lands in each slot.
-            password = privateRow.ItemArray[2].ToString();
-            context = privateRow.ItemArray[4].ToString();
-            authType = privateRow.ItemArray[5].ToString();
-            privType = privateRow.ItemArray[6].ToString();
-            authKey = privateRow.ItemArray[7].ToString();
-            privKey = privateRow.ItemArray[8].ToString();
-            privPassword = privateRow.ItemArray[9].ToString();
+            // Gets credentials for the Private set for this group, by column name
+            username = privateRow[CredentialsSetColumns.UserName].ToString();
+            password = privateRow[CredentialsSetColumns.AuthenticationPassword].ToString();
+            context = privateRow[CredentialsSetColumns.ContextName].ToString();
+            authType = privateRow[CredentialsSetColumns.AuthenticationType].ToString();
+            privType = privateRow[CredentialsSetColumns.PrivacyType].ToString();
+            authKey = privateRow[CredentialsSetColumns.AuthenticationKey].ToString();
+            privKey = privateRow[CredentialsSetColumns.PrivacyKey].ToString();
+            privPassword = privateRow[CredentialsSetColumns.PrivacyPassword].ToString();
 
             // Output order is device, set name, user name, password, context, auth type, priv
-            // type, auth key, priv key, priv password. User name comes before password here even
-            // though their columns are the other way round.
+            // type, auth key, priv key, priv password.
             string[] snmp3Credentials = new string[10] {deviceName,
                                                         SNMNP3GroupName,
                                                         username,
@@ -392,16 +392,15 @@ namespace CredentialSetManager
             string privType = String.Empty;
             string privPassword = String.Empty;
 
-            // Gets credentials for the Private set for this group
-            username = privateRow.ItemArray[3].ToString();
-            // Same fixed column positions as JoinSNMP3CredentialsResults.
-            password = privateRow.ItemArray[2].ToString();
-            context = privateRow.ItemArray[4].ToString();
-            authType = privateRow.ItemArray[5].ToString();
-            privType = privateRow.ItemArray[6].ToString();
-            authKey = privateRow.ItemArray[7].ToString();
-            privKey = privateRow.ItemArray[8].ToString();
-            privPassword = privateRow.ItemArray[9].ToString();
+            // Same columns as JoinSNMP3CredentialsResults.
+            username = privateRow[CredentialsSetColumns.UserName].ToString();
+            password = privateRow[CredentialsSetColumns.AuthenticationPassword].ToString();
+            context = privateRow[CredentialsSetColumns.ContextName].ToString();
+            authType = privateRow[CredentialsSetColumns.AuthenticationType].ToString();
+            privType = privateRow[CredentialsSetColumns.PrivacyType].ToString();
+            authKey = privateRow[CredentialsSetColumns.AuthenticationKey].ToString();
+            privKey = privateRow[CredentialsSetColumns.PrivacyKey].ToString();
+            privPassword = privateRow[CredentialsSetColumns.PrivacyPassword].ToString();
 
             // Same ten slots as the non-wizard version, with the dynamic IP flag added at index
             // 10.

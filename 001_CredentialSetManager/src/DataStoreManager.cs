@@ -232,7 +232,7 @@ namespace CredentialSetManager
                     }
                 }
 
-                if (snmpGroupTable != null && SNMP3GroupsSet != null)
+                if (snmpPrivateTable != null && SNMP3PrivateSet != null)
                 {
                     updates = UpdateTable(snmpPrivateTable, SNMP3PrivateSet, SNMP3PrivateAdapter);
 
@@ -567,8 +567,6 @@ namespace CredentialSetManager
                     if (dialogResult_3 == DialogResult.Yes)
                     {
                         helper.AssociateDevicesAndSNMP3Credentials(IPKey, SNMP3GroupKey, relationsTable);
-
-                        return true;
                     }
                     else
                     {
@@ -655,18 +653,15 @@ namespace CredentialSetManager
             else
             {
                 result = helper.AssociateDeviceAndCommunity(IPKey, communityKey, relationsTable, false);
-                return result;
+
+                if (!result)
+                    return false;
             }
 
             //we need to get just the tables' changes instead of storing the whole thing
             IPTable = IPTable.GetChanges();
             communityTable = communityTable.GetChanges();
             relationsTable = relationsTable.GetChanges();
-
-            if (communityTable != null)
-            {
-                communityTable = CryptData(communityTable, "CommunityString");
-            }
 
             result = SaveSNMP2Credentials(IPTable, communityTable, relationsTable);
             mLogger.Info(Resources.SNMP2CredentialsStoredSuccessfully);
@@ -827,13 +822,13 @@ namespace CredentialSetManager
                         }
                     }
 
-                    if (SNMP3PrivateTable != null && ((SNMP3Model)model).SNMP3GroupsSet != null)
+                    if (SNMP3PrivateTable != null && ((SNMP3Model)model).SNMP3PrivateData != null)
                     {
                         updates = UpdateTable(SNMP3PrivateTable, ((SNMP3Model)model).SNMP3PrivateData, SNMP3PrivateAdapter);
 
                         if (updates > 0)
                         {
-                            mLogger.Info(Resources.RelationsForSNMP3Updated);
+                            mLogger.Info(Resources.SNMP3PrivateDataUpdated);
                         }
                     }
 
@@ -848,7 +843,7 @@ namespace CredentialSetManager
 
                 catch (OleDbException exc)
                 {
-                    mLogger.Error( Resources.CannotStoreSNMP2Credentials, exc);
+                    mLogger.Error( Resources.CannotStoreSNMP3Credentials, exc);
                     throw new Exception(String.Format("Error: {0}", exc.Errors[0].Message));
                 }
 

@@ -48,7 +48,7 @@ namespace CredentialSetManager
             DataRow[] rows = communityRelationsSet.Select(findStatement);
             if (rows.Length == 0)
             {
-                if (!showMessage)
+                if (showMessage)
                 {
                     if (MessageBox.Show(Properties.Resources.CredentialsNotDefined, string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {

@@ -662,14 +662,14 @@ namespace CredentialSetManager
                 ContextName = privateData.ContextName,
                 AuthPassword = privateData.AuthenticationPassword,
                 AuthKey = privateData.AuthenticationKey,
-                AuthType = (privateData.AuthenticationType == AuthenticationTypes.None)
+                AuthType = (privateData.AuthenticationType == AuthenticationTypes.NoAuthentication)
                                ? SWAuthEnum.swAuthNone
                                : (privateData.AuthenticationType == AuthenticationTypes.MD5
                                       ? SWAuthEnum.swAuthMD5
                                       : SWAuthEnum.swAuthSHA),
                 PrivacyPassword = privateData.PrivacyPassword,
                 PrivacyKey = privateData.PrivacyKey,
-                PrivacyType = (privateData.PrivacyType == PrivacyTypes.None)
+                PrivacyType = (privateData.PrivacyType == PrivacyTypes.NoAuthentication)
                                   ? SWPrivEnum.swPrivNone
                                   : (privateData.PrivacyType == PrivacyTypes.AES
                                          ? SWPrivEnum.swPrivAES

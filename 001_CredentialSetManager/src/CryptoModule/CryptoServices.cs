@@ -16,7 +16,7 @@ namespace CredentialSetManager.CryptoModule
         #region Custom Exception Classes common for DES
         public class DESKeyInvalidLengthException : System.Exception
         {
-            public string Message
+            public override string Message
             {
                 get { return Properties.Resources.DesKeyMismatch; }
             }
@@ -24,7 +24,7 @@ namespace CredentialSetManager.CryptoModule
 
         public class DESInitVectorLengthMismatchException : System.Exception
         {
-            public string Message
+            public override string Message
             {
                 get { return Properties.Resources.DesInitializationVectorMismatch; }
             }
@@ -32,7 +32,7 @@ namespace CredentialSetManager.CryptoModule
 
         public class DESInvalidInputTextException : System.Exception
         {
-            public string Message
+            public override string Message
             {
                 get { return Properties.Resources.TextIsNullOrEmpty; }
             }
@@ -43,7 +43,7 @@ namespace CredentialSetManager.CryptoModule
 
         public class MD5InvalidStringToHashException : System.Exception
         {
-            public string Message
+            public override string Message
             {
                 get { return Properties.Resources.HashIsNullOrEmpty; }
             }
@@ -51,7 +51,7 @@ namespace CredentialSetManager.CryptoModule
 
         public class MD5InvalidDigestException : System.Exception
         {
-            public string Message
+            public override string Message
             {
                 get { return Properties.Resources.DigestIsNullOrEmpty; }
             }

@@ -73,6 +73,24 @@ namespace CredentialSetManager.Helpers
             get { return (SNMPVersionType)mSNMPVersion; }
         }
 
+        /// <summary>
+        /// Keeps the device, its credentials and the controls the discovery fills, and subscribes to the
+        /// SNMP replies.
+        /// </summary>
+        public BandwidthGauge(string deviceName, string community, short snmpVersion, V3SessionHandleClass sessionHandle,
+                              SNMPWrapper snmpWrapper, ListView listView, Label messageLabel, int defaultPollInterval)
+        {
+            mDeviceName = deviceName;
+            mCommunity = community;
+            mSNMPVersion = snmpVersion;
+            mSessionHandle = sessionHandle;
+            mSNMPWrap = snmpWrapper;
+            mListView = listView;
+            mMessageLabel = messageLabel;
+            mDefaultPollInterval = defaultPollInterval;
+            mSNMPWrap.SNMPObject.OnSNMPReply += SNMPReply;
+        }
+
         #region PrivateRegion
         /// <summary>
         /// Adjusts the ip address.
@@ -103,13 +121,13 @@ namespace CredentialSetManager.Helpers
         {
             AdjustIPAddress();
 
-            mSNMPWrap.SNMPQueryGetNext(mIpAddress, mCommunity, "1.3.6.1.2.1.1.2.0", mSNMPVersion, null, mSessionHandle, false, "Wizard");
+            mSNMPWrap.SNMPQueryGet(mIpAddress, mCommunity, "1.3.6.1.2.1.1.2.0", mSNMPVersion, null, mSessionHandle, false, "Wizard");
             if ((mSNMPWrap.ResponseErrorNumber != 0) || (mSNMPWrap.ResponseOIDs[0].Value == string.Empty))
             {
                 if (mSNMPVersion == (int)SNMPVersionType.SNMP2)
                 {
                     mSNMPVersion = (int)SNMPVersionType.SNMP1;
-                    mSNMPWrap.SNMPQueryGetNext(mIpAddress, mCommunity, "1.3.6.1.2.1.1.2.0", mSNMPVersion, null, mSessionHandle, false, "Wizard");
+                    mSNMPWrap.SNMPQueryGet(mIpAddress, mCommunity, "1.3.6.1.2.1.1.2.0", mSNMPVersion, null, mSessionHandle, false, "Wizard");
                     if ((mSNMPWrap.ResponseErrorNumber != 0) || (mSNMPWrap.ResponseOIDs[0].Value == string.Empty))
                     {
                         return false;
@@ -128,7 +146,6 @@ namespace CredentialSetManager.Helpers
             {
                 mSelectedInterface.PollInterval = mDefaultPollInterval;
             }
-            mSelectedInterface.PollInterval = 15;
             mSNMPWrap.SNMPQueryGet(mIpAddress, mCommunity, "1.3.6.1.2.1.1.5.0", mSNMPVersion, null, mSessionHandle, false, "Wizard");
             mSelectedInterface.SysName = mSNMPWrap.ResponseOIDs[0].Value;
             return true;
