@@ -19,7 +19,6 @@ namespace ValteMex.NetFlow.Core
         private static readonly Log _log = new Log();
         private readonly Dictionary<IPAddress, NetFlowCollector> _collectors = new Dictionary<IPAddress, NetFlowCollector>();
         private UdpClient _client;
-        private Thread _thread;
 
         public ReceiverService()
         {
@@ -60,21 +59,19 @@ namespace ValteMex.NetFlow.Core
                 return;
             }
             _client = client;
-            _thread = new Thread(Receive) { IsBackground = true, Name = "NetFlow receiver" };
-            _thread.Start(_client);
+            new Thread(Receive) { IsBackground = true, Name = "NetFlow receiver" }.Start(client);
         }
 
+        /// <summary>
+        /// Closes the port without waiting for the receiving thread, whose event handlers may be
+        /// waiting for the caller's thread.
+        /// </summary>
         public void Stop()
         {
             UdpClient client = _client;
-            Thread thread = _thread;
             _client = null;
-            _thread = null;
-            if (client == null)
-                return;
-            client.Close();
-            if (thread != Thread.CurrentThread)
-                thread.Join();
+            if (client != null)
+                client.Close();
         }
 
         private void Receive(object state)
