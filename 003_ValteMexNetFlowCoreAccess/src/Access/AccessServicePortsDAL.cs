@@ -1,4 +1,3 @@
-using System.Data;
 using System.Linq;
 using ValteMex.NetFlow.Core.NetFlowProcessing.NetFlowDS;
 
