@@ -303,7 +303,8 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
 
                 _log.Debug("NTA Core: Start listening on port " + SelectedPort);
                 _receiverService.Port = SelectedPort;
-                _receiverService.Start();
+                if (!_receiverService.Running)
+                    _receiverService.Start();
             }
             catch (Exception ex)
             {
@@ -642,7 +643,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
         {
             if (fileInput.Focused)
             {
-                Clipboard.SetText(fileInput.SelectedText);
+                fileInput.Copy();
                 return;
             }
             if (PortNumericUpDown.Focused)
@@ -727,6 +728,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
 
         protected override void OnVisibleChanged(EventArgs e)
         {
+            base.OnVisibleChanged(e);
             if (Visible)
             {
                 Enabled = true;
@@ -746,7 +748,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             }
 
             base.OnClosing(e);
-            e.Cancel = TrafficForm.TrafficForms.Count > 0;
+            e.Cancel = e.Cancel || TrafficForm.TrafficForms.Count > 0;
             if (!e.Cancel)
                 Cleanup();
         }
@@ -1269,14 +1271,14 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             }
 
 
-            // A two-element result is stored as SNMP v2 and a three-element one as SNMP v3. Any
+            // A two-element result is stored as SNMP v2 and a ten-element one as SNMP v3. Any
             // other length stores nothing but still triggers a lookup.
             switch (result.Length)
             {
                 case 2:
                     _storage.AddDevice(deviceIp, SNMPVersion.SNMP2, result[1]);
                     break;
-                case 3:
+                case 10:
                     _storage.AddDevice(deviceIp, SNMPVersion.SNMP3, result[1]);
                     break;
             }
@@ -2184,7 +2186,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             buttonTool19.SharedProps.DisplayStyle = Infragistics.Win.UltraWinToolbars.ToolDisplayStyle.ImageAndText;
             buttonTool19.SharedProps.Shortcut = System.Windows.Forms.Shortcut.CtrlO;
             buttonTool20.SharedProps.Caption = "&Exit";
-            buttonTool20.SharedProps.Shortcut = System.Windows.Forms.Shortcut.Alt4;
+            buttonTool20.SharedProps.Shortcut = System.Windows.Forms.Shortcut.AltF4;
             appearance17.Image = ((object)(resources.GetObject("appearance17.Image")));
             buttonTool21.SharedProps.AppearancesSmall.Appearance = appearance17;
             buttonTool21.SharedProps.Caption = "Cu&t";
