@@ -518,9 +518,9 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             trafficControlsSplitter.Panel2Collapsed = !collapsed;
             // if toggling the other pane to be hidden, hide the close button since there will only be one.
             controlTrafficIn.CloseButtonVisible = collapsed;
-            var tool = GetTool<ButtonTool>("Inbound Traffic");
+            var tool = GetTool<StateButtonTool>("Inbound Traffic");
             tool.SharedProps.Enabled = collapsed;
-            tool = GetTool<ButtonTool>("Outbound Traffic");
+            tool = GetTool<StateButtonTool>("Outbound Traffic");
             tool.SharedProps.Caption = !collapsed ?
                 Strings.ShowOutboundTraffic : Strings.HideOutboundTraffic;        
         }
@@ -533,9 +533,9 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             trafficControlsSplitter.Panel1Collapsed = !collapsed;
             // if toggling the other pane to be hidden, hide the close button since there will only be one.
             controlTrafficOut.CloseButtonVisible = collapsed;
-            var tool = GetTool<ButtonTool>("Outbound Traffic");
+            var tool = GetTool<StateButtonTool>("Outbound Traffic");
             tool.SharedProps.Enabled = collapsed;
-            tool = GetTool<ButtonTool>("Inbound Traffic");
+            tool = GetTool<StateButtonTool>("Inbound Traffic");
             tool.SharedProps.Caption = !collapsed ?
                 Strings.ShowInboundTraffic : Strings.HideInboundTraffic;
         }
@@ -1061,7 +1061,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
 
             // Live capture appends the current time to each query; recorded browsing
             // (DisplayDateControls) turns this off.
-            mControllers.ForEach(controller => controller.AppendCurrentTime = true);         
+            mControllers.ForEach(controller => controller.AppendCurrentTime = visible);         
             
             GetTool<ToolBase>("Stop Analysis").SharedProps.Visible = visible;
             GetTool<ToolBase>("Period").SharedProps.Visible = visible;
@@ -1297,7 +1297,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             // Only the two date editors map to tool names; any other sender raises nothing.
             if (sender.Equals(_endTimeEditor))
             {
-                toolName = "Endtime";
+                toolName = "EndTime";
             }
             else if (sender.Equals(_startTimeEditor))
             {
