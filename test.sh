@@ -3,7 +3,7 @@
 set -u
 cd "$(dirname "$0")"
 
-PACKAGES="mono-devel xvfb xauth libgdiplus sqlite3"
+PACKAGES="mono-devel xvfb xauth libgdiplus sqlite3 snmp snmpd"
 missing=$(for p in $PACKAGES; do dpkg -s "$p" >/dev/null 2>&1 || echo "$p"; done)
 if [ -n "$missing" ]; then
     apt-get update -q >/dev/null && DEBIAN_FRONTEND=noninteractive apt-get install -y -q $missing >/dev/null || exit 1
@@ -22,6 +22,19 @@ if [ -z "${DISPLAY:-}" ]; then
     sleep 1
 fi
 export MONO_IOMAP=all
+
+# The SNMP device: snmpd on 127.0.0.1:161 with stubs/snmpd/snmpd.conf. A system snmpd there is stopped first.
+snmpd_ours() { snmpget -v3 -l authPriv -u shaaes -a SHA -A shaaesAuthPass -x AES -X shaaesPrivPass -t 1 -r 0 127.0.0.1 1.3.6.1.2.1.1.5.0 >/dev/null 2>&1; }
+if ! snmpd_ours; then
+    systemctl is-active --quiet snmpd 2>/dev/null && systemctl stop snmpd
+    pid=$(cat /run/snmpd.pid 2>/dev/null)
+    [ -n "$pid" ] && [ "$(cat /proc/$pid/comm 2>/dev/null)" = snmpd ] && kill "$pid" && sleep 1
+    SNMPD_DIR=$(mktemp -d)
+    SNMP_PERSISTENT_DIR="$SNMPD_DIR" /usr/sbin/snmpd -f -Lf "$SNMPD_DIR/snmpd.log" -C -c "$PWD/stubs/snmpd/snmpd.conf" -p "$SNMPD_DIR/snmpd.pid" &
+    STARTED+=($!)
+    for i in 1 2 3 4 5 6 7 8 9 10; do snmpd_ours && break; sleep 0.5; done
+    snmpd_ours || echo "snmpd does not answer on 127.0.0.1:161, see $SNMPD_DIR/snmpd.log"
+fi
 
 RUNNER="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 passed=0
