@@ -23,7 +23,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             };
         }
 
-        public ICategoryNode SelectedNode
+        public new ICategoryNode SelectedNode
         {
             get { return SelectedNodes.Count == 0 ? null : SelectedNodes[0] as ICategoryNode; }
         }
