@@ -324,6 +324,11 @@ namespace Infragistics.Win.UltraWinToolbars
         public SharedProps SharedProps { get { return _sharedProps; } }
         public InstanceProps InstanceProps { get { return _instanceProps; } }
 
+        public UltraToolbarsManager ToolbarsManager
+        {
+            get { return Manager; }
+        }
+
         internal string Caption
         {
             get { return SharedProps.Caption ?? Key; }
