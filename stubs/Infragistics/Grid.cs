@@ -20,7 +20,7 @@ namespace Infragistics.Win.UltraWinGrid
     public class UltraGrid : Control, ISupportInitialize
     {
         private const int Indent = 16;
-        private readonly DataGridView _view;
+        private readonly GridView _view;
         private readonly UltraGridLayout _layout;
         private readonly Selected _selected;
         private object _dataSource;
@@ -36,8 +36,9 @@ namespace Infragistics.Win.UltraWinGrid
         {
             _layout = new UltraGridLayout(this);
             _selected = new Selected(this);
-            _view = new DataGridView
+            _view = new GridView
             {
+                Rebinding = Rebind,
                 Dock = DockStyle.Fill,
                 VirtualMode = true,
                 ReadOnly = true,
@@ -555,12 +556,38 @@ namespace Infragistics.Win.UltraWinGrid
             column.Band.SortedColumns.SortSingle(column);
         }
 
+        /// <summary>
+        /// The view makes its first cell current whenever it binds anew; the grid's selection stays.
+        /// </summary>
+        private void Rebind(Action rebind)
+        {
+            _updatingView = true;
+            rebind();
+            _updatingView = false;
+            ShowSelection();
+        }
+
         void ISupportInitialize.BeginInit()
         {
         }
 
         void ISupportInitialize.EndInit()
         {
+        }
+
+        private sealed class GridView : DataGridView
+        {
+            internal Action<Action> Rebinding;
+
+            protected override void OnHandleCreated(EventArgs e)
+            {
+                Rebinding(() => base.OnHandleCreated(e));
+            }
+
+            protected override void OnBindingContextChanged(EventArgs e)
+            {
+                Rebinding(() => base.OnBindingContextChanged(e));
+            }
         }
     }
 

@@ -622,7 +622,25 @@ namespace Infragistics.Win.UltraWinToolbars
         {
             Control container = Manager.DockWithinContainer;
             Control control = container == null ? null : container.Controls.Find(ControlName, true).FirstOrDefault();
-            return WithCaption(control == null ? null : new ToolStripControlHost(control));
+            return WithCaption(control == null ? null : new ControlHost(control));
+        }
+
+        /// <summary>
+        /// Keeps the hosted control at the size the form gave it.
+        /// </summary>
+        private sealed class ControlHost : ToolStripControlHost
+        {
+            private readonly Size _size;
+
+            public ControlHost(Control control) : base(control)
+            {
+                _size = control.Size;
+            }
+
+            public override Size GetPreferredSize(Size constrainingSize)
+            {
+                return _size;
+            }
         }
     }
 
