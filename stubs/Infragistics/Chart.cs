@@ -48,16 +48,14 @@ namespace Infragistics.UltraChart.Resources.Appearance
 
     public class AxisAppearance
     {
-        private readonly AxisLabelAppearance _labels = new AxisLabelAppearance();
 
-        public AxisLabelAppearance Labels { get { return _labels; } }
+        public AxisLabelAppearance Labels { get; } = new AxisLabelAppearance();
     }
 
     public class ChartAxes
     {
-        private readonly AxisAppearance _y = new AxisAppearance();
 
-        public AxisAppearance Y { get { return _y; } }
+        public AxisAppearance Y { get; } = new AxisAppearance();
     }
 
     /// <summary>
@@ -125,9 +123,9 @@ namespace Infragistics.Win.UltraWinChart
             _titleTop.Changed += Invalidate;
         }
 
-        public ChartAxes Axis { get { return _axis; } }
-        public LegendAppearance Legend { get { return _legend; } }
-        public TitleAppearance TitleTop { get { return _titleTop; } }
+        public ChartAxes Axis => _axis;
+        public LegendAppearance Legend => _legend;
+        public TitleAppearance TitleTop => _titleTop;
 
         public DataTable DataSource
         {

@@ -57,10 +57,7 @@ namespace Infragistics.Win.UltraWinEditors
             if (!_showing && int.TryParse(Text, out number) && InRange(number) && !Equals(_value, number))
             {
                 _value = number;
-                if (ValueChanged != null)
-                {
-                    ValueChanged(this, EventArgs.Empty);
-                }
+                ValueChanged?.Invoke(this, EventArgs.Empty);
             }
         }
 
@@ -89,12 +86,8 @@ namespace Infragistics.Win.UltraWinEditors
                    (MaxValue == null || number <= Convert.ToDecimal(MaxValue));
         }
 
-        void ISupportInitialize.BeginInit()
-        {
-        }
+        void ISupportInitialize.BeginInit() { }
 
-        void ISupportInitialize.EndInit()
-        {
-        }
+        void ISupportInitialize.EndInit() { }
     }
 }

@@ -65,9 +65,9 @@ namespace Infragistics.Win.UltraWinGrid
         public event InitializeGroupByRowEventHandler InitializeGroupByRow;
         public event AfterSelectChangeEventHandler AfterSelectChange;
 
-        public UltraGridLayout DisplayLayout { get { return _layout; } }
-        public RowsCollection Rows { get { return _rows; } }
-        public Selected Selected { get { return _selected; } }
+        public UltraGridLayout DisplayLayout => _layout;
+        public RowsCollection Rows => _rows;
+        public Selected Selected => _selected;
         public UpdateMode UpdateMode { get; set; }
 
         public object DataSource
@@ -119,9 +119,9 @@ namespace Infragistics.Win.UltraWinGrid
             _binding = true;
             try
             {
-                if (InitializeLayout != null)
+                if (_list != null)
                 {
-                    InitializeLayout(this, new InitializeLayoutEventArgs());
+                    InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs());
                 }
             }
             finally
@@ -196,10 +196,7 @@ namespace Infragistics.Win.UltraWinGrid
             {
                 var row = new UltraGridRow(this, item);
                 rows.Add(row);
-                if (InitializeRow != null)
-                {
-                    InitializeRow(this, new InitializeRowEventArgs(row));
-                }
+                InitializeRow?.Invoke(this, new InitializeRowEventArgs(row));
             }
             UltraGridBand band = _layout.Bands.Count > 0 ? _layout.Bands[0] : null;
             List<UltraGridColumn> sorts = band == null ? new List<UltraGridColumn>() : band.SortedColumns.Columns;
@@ -320,10 +317,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         private void OnInitializeGroupByRow(UltraGridGroupByRow row)
         {
-            if (InitializeGroupByRow != null)
-            {
-                InitializeGroupByRow(this, new InitializeGroupByRowEventArgs(row));
-            }
+            InitializeGroupByRow?.Invoke(this, new InitializeGroupByRowEventArgs(row));
         }
 
         /// <summary>
@@ -438,10 +432,7 @@ namespace Infragistics.Win.UltraWinGrid
                 _display[viewRow.Index].IsSelected = true;
             }
             _activeRow = _view.CurrentCell == null ? null : _display[_view.CurrentCell.RowIndex];
-            if (AfterSelectChange != null)
-            {
-                AfterSelectChange(this, new AfterSelectChangeEventArgs());
-            }
+            AfterSelectChange?.Invoke(this, new AfterSelectChangeEventArgs());
         }
 
         private void View_CellValueNeeded(object sender, DataGridViewCellValueEventArgs e)
@@ -567,13 +558,9 @@ namespace Infragistics.Win.UltraWinGrid
             ShowSelection();
         }
 
-        void ISupportInitialize.BeginInit()
-        {
-        }
+        void ISupportInitialize.BeginInit() { }
 
-        void ISupportInitialize.EndInit()
-        {
-        }
+        void ISupportInitialize.EndInit() { }
 
         private sealed class GridView : DataGridView
         {
@@ -594,8 +581,6 @@ namespace Infragistics.Win.UltraWinGrid
     public class UltraGridLayout
     {
         private readonly UltraGrid _grid;
-        private readonly GroupByBox _groupByBox = new GroupByBox();
-        private readonly UltraGridOverride _override = new UltraGridOverride();
 
         internal UltraGridLayout(UltraGrid grid)
         {
@@ -605,9 +590,9 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         public ReadOnlyCollection<UltraGridBand> Bands { get; internal set; }
-        public RowsCollection Rows { get { return _grid.Rows; } }
-        public GroupByBox GroupByBox { get { return _groupByBox; } }
-        public UltraGridOverride Override { get { return _override; } }
+        public RowsCollection Rows => _grid.Rows;
+        public GroupByBox GroupByBox { get; } = new GroupByBox();
+        public UltraGridOverride Override { get; } = new UltraGridOverride();
         public Appearance Appearance { get; set; }
         public ViewStyle ViewStyle { get; set; }
         public ViewStyleBand ViewStyleBand { get; set; }
@@ -650,7 +635,6 @@ namespace Infragistics.Win.UltraWinGrid
     public class UltraGridBand
     {
         internal readonly UltraGrid Grid;
-        private readonly KeyedList<UltraGridColumn> _columns = new KeyedList<UltraGridColumn>(c => c.Key);
         private readonly SortedColumnsCollection _sortedColumns;
 
         internal UltraGridBand(UltraGrid grid)
@@ -659,8 +643,8 @@ namespace Infragistics.Win.UltraWinGrid
             _sortedColumns = new SortedColumnsCollection(this);
         }
 
-        public KeyedList<UltraGridColumn> Columns { get { return _columns; } }
-        public SortedColumnsCollection SortedColumns { get { return _sortedColumns; } }
+        public KeyedList<UltraGridColumn> Columns { get; } = new KeyedList<UltraGridColumn>(c => c.Key);
+        public SortedColumnsCollection SortedColumns => _sortedColumns;
     }
 
     /// <summary>
@@ -671,10 +655,7 @@ namespace Infragistics.Win.UltraWinGrid
         private readonly UltraGridBand _band;
         internal readonly List<UltraGridColumn> Columns = new List<UltraGridColumn>();
 
-        internal SortedColumnsCollection(UltraGridBand band)
-        {
-            _band = band;
-        }
+        internal SortedColumnsCollection(UltraGridBand band) { _band = band; }
 
         public void Add(UltraGridColumn column, bool descending, bool groupBy)
         {
@@ -726,12 +707,12 @@ namespace Infragistics.Win.UltraWinGrid
             CellAppearance = new Appearance();
         }
 
-        public string Key { get { return _property.Name; } }
+        public string Key => _property.Name;
         public bool Hidden { get; set; }
         public DefaultableBoolean HiddenWhenGroupBy { get; set; }
         public int Width { get; set; }
         public Appearance CellAppearance { get; set; }
-        public ColumnHeader Header { get { return _header; } }
+        public ColumnHeader Header => _header;
 
         public EmbeddableEditorBase Editor
         {
@@ -800,14 +781,11 @@ namespace Infragistics.Win.UltraWinGrid
             Appearance = new Appearance();
         }
 
-        public object ListObject { get; private set; }
+        public object ListObject { get; }
         public string Description { get; set; }
         public Appearance Appearance { get; set; }
 
-        public bool IsGroupByRow
-        {
-            get { return this is UltraGridGroupByRow; }
-        }
+        public bool IsGroupByRow => this is UltraGridGroupByRow;
 
         public bool Selected
         {
@@ -835,20 +813,11 @@ namespace Infragistics.Win.UltraWinGrid
             }
         }
 
-        public virtual IList<UltraGridChildBand> ChildBands
-        {
-            get { return new UltraGridChildBand[0]; }
-        }
+        public virtual IList<UltraGridChildBand> ChildBands => new UltraGridChildBand[0];
 
-        internal virtual object Identity
-        {
-            get { return ListObject; }
-        }
+        internal virtual object Identity => ListObject;
 
-        internal int Level
-        {
-            get { return Parent == null ? 0 : Parent.Level + 1; }
-        }
+        internal int Level => Parent == null ? 0 : Parent.Level + 1;
 
         public void ExpandAncestors()
         {
@@ -894,20 +863,14 @@ namespace Infragistics.Win.UltraWinGrid
             get { return new[] { new UltraGridChildBand(new RowsCollection(Children)) }; }
         }
 
-        internal override object Identity
-        {
-            get { return Tuple.Create(Column.Key, Value); }
-        }
+        internal override object Identity => Tuple.Create(Column.Key, Value);
     }
 
     public class UltraGridChildBand
     {
-        internal UltraGridChildBand(RowsCollection rows)
-        {
-            Rows = rows;
-        }
+        internal UltraGridChildBand(RowsCollection rows) { Rows = rows; }
 
-        public RowsCollection Rows { get; private set; }
+        public RowsCollection Rows { get; }
     }
 
     public class UltraGridCell
@@ -918,21 +881,15 @@ namespace Infragistics.Win.UltraWinGrid
             Column = column;
         }
 
-        public UltraGridRow Row { get; private set; }
-        internal UltraGridColumn Column { get; private set; }
+        public UltraGridRow Row { get; }
+        internal UltraGridColumn Column { get; }
 
-        public object Value
-        {
-            get { return Column.GetValue(Row.ListObject); }
-        }
+        public object Value => Column.GetValue(Row.ListObject);
 
         /// <summary>
         /// The value as shown: through the column's editor and its data filter, if it has one.
         /// </summary>
-        public string Text
-        {
-            get { return Column.Editor != null ? Column.Editor.GetText(Value, this) : Convert.ToString(Value); }
-        }
+        public string Text => Column.Editor != null ? Column.Editor.GetText(Value, this) : Convert.ToString(Value);
     }
 
     public class RowsCollection : IEnumerable<UltraGridRow>
@@ -944,13 +901,13 @@ namespace Infragistics.Win.UltraWinGrid
             _rows = rows;
         }
 
-        public int Count { get { return _rows.Count; } }
-        public UltraGridRow this[int index] { get { return _rows[index]; } }
+        public int Count => _rows.Count;
+        public UltraGridRow this[int index] => _rows[index];
 
         /// <summary>
         /// The rows on screen in display order: these rows and the rows of the open groups among them.
         /// </summary>
-        public int VisibleRowCount { get { return Visible().Count; } }
+        public int VisibleRowCount => Visible().Count;
 
         public UltraGridRow GetRowAtVisibleIndex(int index)
         {
@@ -1005,19 +962,16 @@ namespace Infragistics.Win.UltraWinGrid
             _rows = new SelectedRowsCollection(grid);
         }
 
-        public SelectedRowsCollection Rows { get { return _rows; } }
+        public SelectedRowsCollection Rows => _rows;
     }
 
     public class SelectedRowsCollection : IEnumerable<UltraGridRow>
     {
         private readonly UltraGrid _grid;
 
-        internal SelectedRowsCollection(UltraGrid grid)
-        {
-            _grid = grid;
-        }
+        internal SelectedRowsCollection(UltraGrid grid) { _grid = grid; }
 
-        public int Count { get { return this.Count(); } }
+        public int Count => this.Count();
 
         public void Clear()
         {
@@ -1041,22 +995,16 @@ namespace Infragistics.Win.UltraWinGrid
 
     public class InitializeRowEventArgs : EventArgs
     {
-        internal InitializeRowEventArgs(UltraGridRow row)
-        {
-            Row = row;
-        }
+        internal InitializeRowEventArgs(UltraGridRow row) { Row = row; }
 
-        public UltraGridRow Row { get; private set; }
+        public UltraGridRow Row { get; }
     }
 
     public class InitializeGroupByRowEventArgs : EventArgs
     {
-        internal InitializeGroupByRowEventArgs(UltraGridGroupByRow row)
-        {
-            Row = row;
-        }
+        internal InitializeGroupByRowEventArgs(UltraGridGroupByRow row) { Row = row; }
 
-        public UltraGridGroupByRow Row { get; private set; }
+        public UltraGridGroupByRow Row { get; }
     }
 
     public class AfterSelectChangeEventArgs : EventArgs

@@ -50,13 +50,9 @@ namespace Infragistics.Win.Misc
             e.Graphics.DrawLine(SystemPens.ControlDark, 0, HeaderHeight - 2, Width, HeaderHeight - 2);
         }
 
-        void ISupportInitialize.BeginInit()
-        {
-        }
+        void ISupportInitialize.BeginInit() { }
 
-        void ISupportInitialize.EndInit()
-        {
-        }
+        void ISupportInitialize.EndInit() { }
     }
 
     /// <summary>

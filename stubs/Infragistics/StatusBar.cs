@@ -21,7 +21,7 @@ namespace Infragistics.Win.UltraWinStatusBar
             };
         }
 
-        public KeyedList<UltraStatusPanel> Panels { get { return _panels; } }
+        public KeyedList<UltraStatusPanel> Panels => _panels;
     }
 
     /// <summary>

@@ -42,8 +42,8 @@ namespace Infragistics.Win.UltraWinToolbars
         public Type DockWithinContainerBaseType { get; set; }
         public int ShowFullMenusDelay { get; set; }
         public ToolbarStyle Style { get; set; }
-        public KeyedList<ToolBase> Tools { get { return _tools; } }
-        public KeyedList<UltraToolbar> Toolbars { get { return _toolbars; } }
+        public KeyedList<ToolBase> Tools => _tools;
+        public KeyedList<UltraToolbar> Toolbars => _toolbars;
 
         /// <summary>
         /// Gives the control the popup menu tool of that key as its context menu; null removes it.
@@ -76,9 +76,7 @@ namespace Infragistics.Win.UltraWinToolbars
             control.ContextMenuStrip = menu;
         }
 
-        void ISupportInitialize.BeginInit()
-        {
-        }
+        void ISupportInitialize.BeginInit() { }
 
         void ISupportInitialize.EndInit()
         {
@@ -195,26 +193,17 @@ namespace Infragistics.Win.UltraWinToolbars
 
         internal void OnToolClick(ToolBase tool)
         {
-            if (ToolClick != null)
-            {
-                ToolClick(this, new ToolClickEventArgs(tool));
-            }
+            ToolClick?.Invoke(this, new ToolClickEventArgs(tool));
         }
 
         internal void OnToolValueChanged(ToolBase tool)
         {
-            if (ToolValueChanged != null)
-            {
-                ToolValueChanged(this, new ToolEventArgs(tool));
-            }
+            ToolValueChanged?.Invoke(this, new ToolEventArgs(tool));
         }
 
         private void OnBeforeToolDropdown(ToolBase tool)
         {
-            if (BeforeToolDropdown != null)
-            {
-                BeforeToolDropdown(this, new BeforeToolDropdownEventArgs(tool));
-            }
+            BeforeToolDropdown?.Invoke(this, new BeforeToolDropdownEventArgs(tool));
         }
     }
 
@@ -273,20 +262,17 @@ namespace Infragistics.Win.UltraWinToolbars
         internal UltraToolbarsManager Manager;
         internal ToolStrip Strip;
 
-        public UltraToolbar(string key)
-        {
-            Key = key;
-        }
+        public UltraToolbar(string key) { Key = key; }
 
-        public string Key { get; private set; }
+        public string Key { get; }
         public int DockedColumn { get; set; }
         public int DockedRow { get; set; }
         public Point FloatingLocation { get; set; }
         public Size FloatingSize { get; set; }
         public bool IsMainMenuBar { get; set; }
         public string Text { get; set; }
-        public KeyedList<ToolBase> NonInheritedTools { get { return _tools; } }
-        public ToolbarSettings Settings { get { return _settings; } }
+        public KeyedList<ToolBase> NonInheritedTools => _tools;
+        public ToolbarSettings Settings => _settings;
 
         public bool Visible
         {
@@ -311,7 +297,6 @@ namespace Infragistics.Win.UltraWinToolbars
     public abstract class ToolBase
     {
         private readonly SharedProps _sharedProps;
-        private readonly InstanceProps _instanceProps = new InstanceProps();
         internal UltraToolbarsManager Manager;
 
         protected ToolBase(string key)
@@ -320,19 +305,13 @@ namespace Infragistics.Win.UltraWinToolbars
             _sharedProps = new SharedProps(this);
         }
 
-        public string Key { get; private set; }
-        public SharedProps SharedProps { get { return _sharedProps; } }
-        public InstanceProps InstanceProps { get { return _instanceProps; } }
+        public string Key { get; }
+        public SharedProps SharedProps => _sharedProps;
+        public InstanceProps InstanceProps { get; } = new InstanceProps();
 
-        public UltraToolbarsManager ToolbarsManager
-        {
-            get { return Manager; }
-        }
+        public UltraToolbarsManager ToolbarsManager => Manager;
 
-        internal string Caption
-        {
-            get { return SharedProps.Caption ?? Key; }
-        }
+        internal string Caption => SharedProps.Caption ?? Key;
 
         internal void Sync()
         {
@@ -454,7 +433,7 @@ namespace Infragistics.Win.UltraWinToolbars
         public ToolDisplayStyle DisplayStyle { get; set; }
         public int Width { get; set; }
         public bool ShowInCustomizer { get; set; }
-        public AppearancesSmall AppearancesSmall { get { return _appearancesSmall; } }
+        public AppearancesSmall AppearancesSmall => _appearancesSmall;
     }
 
     public class AppearancesSmall
@@ -462,10 +441,7 @@ namespace Infragistics.Win.UltraWinToolbars
         private readonly ToolBase _tool;
         private Appearance _appearance;
 
-        internal AppearancesSmall(ToolBase tool)
-        {
-            _tool = tool;
-        }
+        internal AppearancesSmall(ToolBase tool) { _tool = tool; }
 
         public Appearance Appearance
         {
@@ -484,9 +460,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public class ButtonTool : ToolBase
     {
-        public ButtonTool(string key) : base(key)
-        {
-        }
+        public ButtonTool(string key) : base(key) { }
     }
 
     /// <summary>
@@ -496,9 +470,7 @@ namespace Infragistics.Win.UltraWinToolbars
     {
         private bool _checked;
 
-        public StateButtonTool(string key, string optionSetKey) : base(key)
-        {
-        }
+        public StateButtonTool(string key, string optionSetKey) : base(key) { }
 
         public StateButtonMenuDisplayStyle MenuDisplayStyle { get; set; }
 
@@ -546,9 +518,7 @@ namespace Infragistics.Win.UltraWinToolbars
         private ValueList _valueList = new ValueList(0);
         private object _value;
 
-        public ComboBoxTool(string key) : base(key)
-        {
-        }
+        public ComboBoxTool(string key) : base(key) { }
 
         public ValueList ValueList
         {
@@ -612,9 +582,7 @@ namespace Infragistics.Win.UltraWinToolbars
     /// </summary>
     public class ControlContainerTool : ToolBase
     {
-        public ControlContainerTool(string key) : base(key)
-        {
-        }
+        public ControlContainerTool(string key) : base(key) { }
 
         public string ControlName { get; set; }
 
@@ -652,12 +620,10 @@ namespace Infragistics.Win.UltraWinToolbars
         private readonly KeyedList<ToolBase> _tools = new KeyedList<ToolBase>(t => t.Key);
         private readonly PopupMenuSettings _settings = new PopupMenuSettings();
 
-        public PopupMenuTool(string key) : base(key)
-        {
-        }
+        public PopupMenuTool(string key) : base(key) { }
 
-        public KeyedList<ToolBase> Tools { get { return _tools; } }
-        public PopupMenuSettings Settings { get { return _settings; } }
+        public KeyedList<ToolBase> Tools => _tools;
+        public PopupMenuSettings Settings => _settings;
         public DropDownArrowStyle DropDownArrowStyle { get; set; }
 
         internal override IEnumerable<ToolStripItem> CreateItems(bool inMenu, int width)
@@ -673,32 +639,23 @@ namespace Infragistics.Win.UltraWinToolbars
 
     public class ToolClickEventArgs : EventArgs
     {
-        public ToolClickEventArgs(ToolBase tool)
-        {
-            Tool = tool;
-        }
+        public ToolClickEventArgs(ToolBase tool) { Tool = tool; }
 
-        public ToolBase Tool { get; private set; }
+        public ToolBase Tool { get; }
     }
 
     public class ToolEventArgs : EventArgs
     {
-        public ToolEventArgs(ToolBase tool)
-        {
-            Tool = tool;
-        }
+        public ToolEventArgs(ToolBase tool) { Tool = tool; }
 
-        public ToolBase Tool { get; private set; }
+        public ToolBase Tool { get; }
     }
 
     public class BeforeToolDropdownEventArgs : EventArgs
     {
-        public BeforeToolDropdownEventArgs(ToolBase tool)
-        {
-            Tool = tool;
-        }
+        public BeforeToolDropdownEventArgs(ToolBase tool) { Tool = tool; }
 
-        public ToolBase Tool { get; private set; }
+        public ToolBase Tool { get; }
     }
 
     public delegate void ToolClickEventHandler(object sender, ToolClickEventArgs e);

@@ -30,10 +30,7 @@ namespace Infragistics.Win.UltraWinTree
         public Override Override { get; set; }
         public ScrollBounds ScrollBounds { get; set; }
 
-        public UltraTreeNode ActiveNode
-        {
-            get { return SelectedNode as UltraTreeNode; }
-        }
+        public UltraTreeNode ActiveNode => SelectedNode as UltraTreeNode;
 
         /// <summary>
         /// The tree selects one node at a time, so this holds the selected node or nothing.
@@ -62,13 +59,9 @@ namespace Infragistics.Win.UltraWinTree
             return true;
         }
 
-        void ISupportInitialize.BeginInit()
-        {
-        }
+        void ISupportInitialize.BeginInit() { }
 
-        void ISupportInitialize.EndInit()
-        {
-        }
+        void ISupportInitialize.EndInit() { }
     }
 
     public class UltraTreeNode : TreeNode

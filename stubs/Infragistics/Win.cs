@@ -9,7 +9,6 @@ namespace Infragistics.Win
     /// </summary>
     public class Appearance
     {
-        private readonly FontData _fontData = new FontData();
 
         public object Image { get; set; }
         public Image ImageBackground { get; set; }
@@ -24,7 +23,7 @@ namespace Infragistics.Win
         public Color ForeColor { get; set; }
         public GradientStyle BackGradientStyle { get; set; }
         public TextTrimming TextTrimming { get; set; }
-        public FontData FontData { get { return _fontData; } }
+        public FontData FontData { get; } = new FontData();
 
         public string TextHAlignAsString
         {
@@ -55,13 +54,10 @@ namespace Infragistics.Win
 
     public class ValueList
     {
-        private readonly List<ValueListItem> _items = new List<ValueListItem>();
 
-        public ValueList(int key)
-        {
-        }
+        public ValueList(int key) { }
 
-        public List<ValueListItem> ValueListItems { get { return _items; } }
+        public List<ValueListItem> ValueListItems { get; } = new List<ValueListItem>();
     }
 
     public class ValueListItem
@@ -119,9 +115,9 @@ namespace Infragistics.Win
             Context = context;
         }
 
-        public object Value { get; private set; }
-        public ConversionDirection Direction { get; private set; }
-        public object Context { get; private set; }
+        public object Value { get; }
+        public ConversionDirection Direction { get; }
+        public object Context { get; }
         public bool Handled { get; set; }
     }
 
