@@ -88,7 +88,7 @@ namespace CredentialSetManager.Helpers
             mListView = listView;
             mMessageLabel = messageLabel;
             mDefaultPollInterval = defaultPollInterval;
-            mSNMPWrap.SNMPObject.OnSNMPReply += SNMPReply;
+            mSNMPWrap.SNMPObject.SNMPReply += SNMPReply;
         }
 
         #region PrivateRegion

@@ -45,7 +45,7 @@ namespace CredentialSetManager.Helpers
             {
                 return;
             }
-            XElement root = XDocument.Load(DevicesHistory.StorageFile).Root;
+            XElement root = Load().Root;
             mLastDevice = (string)root.Attribute(DevicesHistory.RootElementLastDevice) ?? String.Empty;
             mLastCommunity = (string)root.Attribute(DevicesHistory.RootElementLastCommunity) ?? String.Empty;
             mLastSNMP3CredentialSet = (string)root.Attribute(DevicesHistory.RootElementLastSNMP3CredentialSet) ?? String.Empty;
@@ -62,7 +62,7 @@ namespace CredentialSetManager.Helpers
         public void Store(string device, SNMPVersionType version, string credential)
         {
             XDocument document = File.Exists(DevicesHistory.StorageFile) ?
-                XDocument.Load(DevicesHistory.StorageFile) : new XDocument(new XElement(DevicesHistory.RootElement));
+                Load() : new XDocument(new XElement(DevicesHistory.RootElement));
             XElement root = document.Root;
             root.SetAttributeValue(DevicesHistory.RootElementLastDevice, device);
             root.SetAttributeValue(version == SNMPVersionType.SNMP3 ? DevicesHistory.RootElementLastSNMP3CredentialSet :
@@ -76,6 +76,14 @@ namespace CredentialSetManager.Helpers
             entry.SetAttributeValue(DevicesHistory.SNMPVersion, (int)version);
             entry.SetAttributeValue(DevicesHistory.LastCredential, credential);
             document.Save(DevicesHistory.StorageFile);
+        }
+
+        private static XDocument Load()
+        {
+            using (Stream stream = File.OpenRead(DevicesHistory.StorageFile))
+            {
+                return XDocument.Load(stream);
+            }
         }
 
         private static XElement FindCredential(XElement root, string device)
