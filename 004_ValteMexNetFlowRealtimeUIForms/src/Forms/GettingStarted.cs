@@ -27,7 +27,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             // 
             this.StepsLabel.Location = new System.Drawing.Point(12, 12);
             this.StepsLabel.Name = "StepsLabel";
-            this.StepsLabel.Size = new System.Drawing.Size(420, 110);
+            this.StepsLabel.Size = new System.Drawing.Size(420, 135);
             this.StepsLabel.TabIndex = 0;
             this.StepsLabel.Text = "1. Set up your router or switch to export NetFlow version 5 to this computer, on the port under \"Listen on port\" (2055 by default).\r\n\r\n" +
                 "2. Add the device with its SNMP credentials, so that the analyzer shows the names and traffic of its interfaces.\r\n\r\n" +
@@ -36,7 +36,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             // CloseButton
             // 
             this.CloseButton.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.CloseButton.Location = new System.Drawing.Point(357, 130);
+            this.CloseButton.Location = new System.Drawing.Point(357, 155);
             this.CloseButton.Name = "CloseButton";
             this.CloseButton.Size = new System.Drawing.Size(75, 23);
             this.CloseButton.TabIndex = 1;
@@ -45,7 +45,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             // GettingStarted
             // 
             this.AcceptButton = this.CloseButton;
-            this.ClientSize = new System.Drawing.Size(444, 165);
+            this.ClientSize = new System.Drawing.Size(444, 190);
             this.Controls.Add(this.StepsLabel);
             this.Controls.Add(this.CloseButton);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;

@@ -5,7 +5,7 @@ using Infragistics.Win.UltraWinToolbars;
 namespace ValteMex.NetFlowRealtime.UI.Forms
 {
     /// <summary>
-    /// Fills a popup menu with the recent capture files each time it opens, and opens the one
+    /// Fills a popup menu with the recent capture files each time a menu opens, and opens the one
     /// clicked in a traffic window.
     /// </summary>
     public class RecentFilesMenuHelper
@@ -43,8 +43,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
 
         private void ToolbarsManager_BeforeToolDropdown(object sender, BeforeToolDropdownEventArgs e)
         {
-            if (e.Tool.Key == _popup.Key)
-                Fill();
+            Fill();
         }
 
         private void ToolbarsManager_ToolClick(object sender, ToolClickEventArgs e)

@@ -21,7 +21,6 @@ namespace ValteMex.NetFlowRealtime.UI.TrafficMonitorCore.TrafficMonitor
             /// </summary>
             public enum SNMP3CredentialsIndexes
             {
-                DeviceName = 0,
                 CredentialSetName = 1
             }
         }
