@@ -43,9 +43,10 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
         {
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             Settings.Default.FirstTimeLaunch = false;
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "netflow.mdb"), _file, true);
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            File.Copy(Path.Combine(folder, "netflow.mdb"), _file, true);
             using (var store = new AccessNetFlowDataStore(_file))
-                store.ServicePortsDAL.AddServices(new ServiceRegistry(ServiceRegistry.DefaultFile).Data);
+                store.ServicePortsDAL.AddServices(new ServiceRegistry(Path.Combine(folder, "ServicePorts.csv")).Data);
             using (var client = new UdpClient(0))
                 _receiver.Port = ((IPEndPoint)client.Client.LocalEndPoint).Port;
             _receiver.CollectorDetected += (s, e) => _collector = e.Collector;
