@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -103,7 +105,7 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
         }
 
         [Fact]
-        public void AReportAndTheClipboardCopyHoldTheShownData()
+        public void AReportTheClipboardAndASavedChartHoldTheShownData()
         {
             TrafficForm form = Capture();
             SendTraffic();
@@ -127,6 +129,20 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
             });
             Click(form, "Copy");
             Assert.True(Clipboard.ContainsImage());
+
+            string chart = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png");
+            When<ChartSelectionForm>(dialog => dialog.DialogResult = DialogResult.OK);
+            When<Form>(dialog =>
+            {
+                List<Control> controls = All(dialog).ToList();
+                controls.OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDownList).SelectedIndex = 2;
+                controls.OfType<ComboBox>().First(box => box.DropDownStyle == ComboBoxStyle.DropDown).Text = chart;
+                controls.OfType<Button>().First(button => button.Text == "Save").PerformClick();
+            }, "Save As");
+            Click(form, "Save Chart");
+            using (Image image = Image.FromFile(chart))
+                Assert.Equal(ImageFormat.Png, image.RawFormat);
+            File.Delete(chart);
         }
 
         [Fact]
@@ -267,12 +283,12 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
         /// <summary>
         /// Acts on the next dialog of type T once it shows.
         /// </summary>
-        private static void When<T>(Action<T> act) where T : Form
+        private static void When<T>(Action<T> act, string title = null) where T : Form
         {
             var timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
-                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (title == null || f.Text == title));
                 if (dialog != null)
                 {
                     timer.Dispose();
@@ -280,6 +296,11 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
                 }
             };
             timer.Start();
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(control => new[] { control }.Concat(All(control)));
         }
 
         private static T Get<T>(object owner, string field)
