@@ -59,7 +59,8 @@ namespace Infragistics.UltraChart.Resources.Appearance
     }
 
     /// <summary>
-    /// The legend: one entry a data row, its text passed through Filter (text, data row) when set.
+    /// The legend: one entry a data row (a column when drawn over time, with no row), its text
+    /// passed through Filter (text, data row) when set.
     /// </summary>
     public class LegendAppearance
     {
@@ -98,8 +99,9 @@ namespace Infragistics.Win.UltraWinChart
     /// <summary>
     /// Draws its DataSource, a DataTable, as columns: one group a row, one column a numeric data
     /// column, coloured by row. The first text column names the rows in the legend, and the value
-    /// axis is labelled through Axis.Y.Labels. The same drawing goes to images, the printer and the
-    /// clipboard.
+    /// axis is labelled through Axis.Y.Labels. A table whose rows are named by a DateTime column is
+    /// drawn over time instead: one line a numeric column, named in the legend by its caption. The
+    /// same drawing goes to images, the printer and the clipboard.
     /// </summary>
     public class UltraChart : Control
     {
@@ -203,9 +205,12 @@ namespace Infragistics.Win.UltraWinChart
             List<DataRow> rows = table == null || valueColumns.Count == 0 ? new List<DataRow>() : table.Rows.Cast<DataRow>().ToList();
             DataColumn labelColumn = table == null ? null : table.Columns.Cast<DataColumn>().FirstOrDefault(c => c.DataType == typeof(string)) ??
                 table.Columns.Cast<DataColumn>().FirstOrDefault(c => !IsNumeric(c));
+            bool overTime = labelColumn != null && labelColumn.DataType == typeof(DateTime);
+            List<string> legend = overTime ? valueColumns.Select(c => LegendText(c.Caption, null)).ToList() :
+                rows.Select((r, i) => LegendText(labelColumn == null ? (i + 1).ToString() : Convert.ToString(r[labelColumn]), r)).ToList();
             if (_legend.Visible && rows.Count > 0)
             {
-                bounds = DrawLegend(graphics, bounds, rows, labelColumn);
+                bounds = DrawLegend(graphics, bounds, legend);
             }
             double max = rows.SelectMany(r => valueColumns.Select(c => ValueOf(r, c))).DefaultIfEmpty(0).Max();
             double step = NiceStep(max > 0 ? max / 5 : 1);
@@ -213,7 +218,7 @@ namespace Infragistics.Win.UltraWinChart
             string[] labels = Enumerable.Range(0, steps + 1).Select(i => _axis.Y.Labels.GetText(i * step)).ToArray();
             int labelWidth = labels.Max(l => TextRenderer.MeasureText(l, Font).Width);
             int textHeight = Font.Height;
-            var plot = Rectangle.FromLTRB(bounds.Left + labelWidth + 6, bounds.Top + textHeight / 2, bounds.Right, bounds.Bottom - textHeight / 2);
+            var plot = Rectangle.FromLTRB(bounds.Left + labelWidth + 6, bounds.Top + textHeight / 2, bounds.Right, bounds.Bottom - textHeight / 2 - (overTime ? textHeight : 0));
             if (plot.Width <= 0 || plot.Height <= 0)
             {
                 return;
@@ -226,6 +231,28 @@ namespace Infragistics.Win.UltraWinChart
             }
             graphics.DrawLine(Pens.Black, plot.Left, plot.Top, plot.Left, plot.Bottom);
             double top = steps * step;
+            if (overTime)
+            {
+                for (int j = 0; j < valueColumns.Count; j++)
+                {
+                    PointF[] points = rows.Select((r, i) => new PointF(plot.Left + plot.Width * (i + 0.5f) / rows.Count,
+                        plot.Bottom - (float)(plot.Height * Math.Max(0, ValueOf(r, valueColumns[j])) / top))).ToArray();
+                    using (var pen = new Pen(Palette[j % Palette.Length], 2))
+                    {
+                        if (points.Length > 1)
+                        {
+                            graphics.DrawLines(pen, points);
+                        }
+                    }
+                }
+                if (rows.Count > 0)
+                {
+                    var times = new Rectangle(plot.Left, plot.Bottom + 2, plot.Width, textHeight);
+                    TextRenderer.DrawText(graphics, string.Format("{0:t}", rows[0][labelColumn]), Font, times, ForeColor, TextFormatFlags.Left);
+                    TextRenderer.DrawText(graphics, string.Format("{0:t}", rows[rows.Count - 1][labelColumn]), Font, times, ForeColor, TextFormatFlags.Right);
+                }
+                return;
+            }
             for (int i = 0; i < rows.Count; i++)
             {
                 float groupWidth = (float)plot.Width / rows.Count;
@@ -241,13 +268,13 @@ namespace Infragistics.Win.UltraWinChart
             }
         }
 
-        private Rectangle DrawLegend(Graphics graphics, Rectangle bounds, List<DataRow> rows, DataColumn labelColumn)
+        private string LegendText(string text, DataRow row)
         {
-            var texts = rows.Select((r, i) =>
-            {
-                string text = labelColumn == null ? (i + 1).ToString() : Convert.ToString(r[labelColumn]);
-                return _legend.Filter == null ? text : _legend.Filter(text, r);
-            }).ToList();
+            return _legend.Filter == null ? text : _legend.Filter(text, row);
+        }
+
+        private Rectangle DrawLegend(Graphics graphics, Rectangle bounds, List<string> texts)
+        {
             int width = Math.Min(bounds.Width / 3, texts.Max(t => TextRenderer.MeasureText(t, Font).Width) + 20);
             int lineHeight = Font.Height + 2;
             for (int i = 0; i < texts.Count && (i + 1) * lineHeight <= bounds.Height; i++)

@@ -882,7 +882,7 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         public UltraGridRow Row { get; }
-        internal UltraGridColumn Column { get; }
+        public UltraGridColumn Column { get; }
 
         public object Value => Column.GetValue(Row.ListObject);
 
