@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using CredentialSetManager.CryptoModule;
 using CredentialSetManager.Forms;
@@ -147,6 +148,21 @@ namespace CredentialSetManager.Tests
             DataRow set = found.Tables["CredentialsSetName"].Rows[0];
             Assert.Equal(new object[] { "lab", "user", "authpass", "privkey" },
                 new[] { set["CredentialSetName"], set["UserName"], set["AuthenticationPassword"], set["PrivateKey"] });
+        }
+
+        [Fact]
+        public void ShowBandwidthGaugeCredentialsDiscoversTheInterfacesAndTheChosenOnesSpeed()
+        {
+            When<BandwidthGaugeWizardForm>(f => Fill(f, "127.0.0.1", 2, "public", "Next >"));
+            When<BandwidthGaugeWizardForm>(f =>
+            {
+                Get<ListView>(f, "mInterfacesListView").Items[0].Selected = true;
+                Press(f, "Finish");
+            }, f => Get<Label>(f, "mMessageLabel").Text == TextConstant.HelpTextInterfacePort);
+
+            string[] settings = mManager.ShowBandwidthGaugeCredentials(0, 2000, 1, 30);
+            Assert.Equal(new[] { "2", "127.0.0.1", "public", "1", "lo", "10000000", "10000000", "30" }, settings.Take(8));
+            Assert.Equal(new[] { "public" }, NotNull(mManager.GetCommunityByDevice("127.0.0.1")));
         }
 
         [Fact]

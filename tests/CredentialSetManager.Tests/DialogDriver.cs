@@ -105,10 +105,10 @@ namespace CredentialSetManager.Tests
             Press(form, "OK");
         }
 
-        /// <summary>Runs the SQL on the database as stored and returns the first column of its rows.</summary>
-        protected static string[] Stored(string sql)
+        /// <summary>Runs the SQL on the database as stored (or another file) and returns the first column of its rows.</summary>
+        protected static string[] Stored(string sql, string file = "SharedCredentialsDatabase.mdb")
         {
-            using (var connection = new SqliteConnection("Data Source=" + Path.Combine(Folder, "SharedCredentialsDatabase.mdb")))
+            using (var connection = new SqliteConnection("Data Source=" + Path.Combine(Folder, file)))
             {
                 connection.Open();
                 var rows = new List<string>();

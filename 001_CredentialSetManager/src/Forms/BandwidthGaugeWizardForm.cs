@@ -59,10 +59,8 @@ namespace CredentialSetManager.Forms
             this.mInterfaceLayout.SetColumnSpan(mInterfacesListView, 2);
             this.mInterfaceLayout.Controls.AddRange(new Control[] { new Label { Text = "Transmit speed (bps):", AutoSize = true }, mTransmitSpeed,
                 new Label { Text = "Receive speed (bps):", AutoSize = true }, mReceiveSpeed });
-            this.mMainPanel.Controls.Add(mMessageLabel);
-            this.mMainPanel.Controls.Add(mInterfaceLayout);
-            this.mMainPanel.Controls.SetChildIndex(mMessageLabel, 0);
-            this.mMainPanel.Controls.SetChildIndex(mInterfaceLayout, 2);
+            this.mMainPanel.Controls.Remove(mButtonsPanel);
+            this.mMainPanel.Controls.AddRange(new Control[] { mInterfaceLayout, mMessageLabel, mButtonsPanel });
             this.mOKButton.Text = "Next >";
             this.Text = TextConstant.HelpTitleDeviceCredentials;
         }

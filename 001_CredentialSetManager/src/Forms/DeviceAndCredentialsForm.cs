@@ -60,12 +60,12 @@ namespace CredentialSetManager.Forms
         {
             this.mMainPanel = new FlowLayoutPanel { FlowDirection = FlowDirection.TopDown, AutoSize = true, Dock = DockStyle.Fill };
             this.mLayout = new TableLayoutPanel { ColumnCount = 2, AutoSize = true };
-            this.mButtonsPanel = new FlowLayoutPanel { AutoSize = true, Anchor = AnchorStyles.Right };
+            this.mButtonsPanel = new FlowLayoutPanel { AutoSize = true };
             this.mDescriptionLabel = new Label { Text = "Device name or IP address:", AutoSize = true };
             this.mCredentialLabel = new Label { AutoSize = true };
             this.mDeviceComboBox = new ComboBox { Width = 220 };
             this.mCredentialComboBox = new ComboBox { Width = 220 };
-            this.mVersionPanel = new FlowLayoutPanel { AutoSize = true };
+            this.mVersionPanel = new FlowLayoutPanel { AutoSize = true, WrapContents = false };
             this.mSNMP1RadioButton = new RadioButton { Text = "SNMP v1", AutoSize = true, Checked = true };
             this.mSNMP2RadioButton = new RadioButton { Text = "SNMP v2c", AutoSize = true };
             this.mSNMP3RadioButton = new RadioButton { Text = "SNMP v3", AutoSize = true };
@@ -106,10 +106,20 @@ namespace CredentialSetManager.Forms
         /// </summary>
         protected Button AddButton(string text, DialogResult result)
         {
-            Button button = new Button { Text = text, DialogResult = result, AutoSize = true };
-            if (result != DialogResult.Cancel)
+            Button button = new Button { Text = text, AutoSize = true };
+            if (result == DialogResult.Cancel)
             {
-                button.Click += OnAcceptClick;
+                button.DialogResult = result;
+            }
+            else
+            {
+                button.Click += delegate
+                {
+                    if (Accept())
+                    {
+                        DialogResult = result;
+                    }
+                };
             }
             mButtonsPanel.Controls.Add(button);
             return button;
@@ -204,14 +214,6 @@ namespace CredentialSetManager.Forms
             foreach (DataRow row in (snmp3 ? mSNMP3GroupsTable : mCommunityTable).Rows)
             {
                 mCredentialComboBox.Items.Add(row[1]);
-            }
-        }
-
-        private void OnAcceptClick(object sender, EventArgs e)
-        {
-            if (!Accept())
-            {
-                DialogResult = DialogResult.None;
             }
         }
 
