@@ -64,7 +64,7 @@ namespace ControlTraffic
             // 
             this._closeButton.Dock = System.Windows.Forms.DockStyle.Right;
             this._closeButton.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this._closeButton.FlatAppearance.BorderSize = 0;
+            this._closeButton.Font = new System.Drawing.Font(System.Windows.Forms.Control.DefaultFont.FontFamily, 6F);
             this._closeButton.Name = "_closeButton";
             this._closeButton.Text = "X";
             this._closeButton.Width = 20;
