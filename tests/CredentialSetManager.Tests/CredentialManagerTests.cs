@@ -81,7 +81,7 @@ namespace CredentialSetManager.Tests
         }
 
         [Fact]
-        public void ShowNetworkPerformanceMonitorWizardAddsANodeWithoutSNMP()
+        public void ShowNetworkPerformanceMonitorWizardAddsNodesWithoutSNMPOrWithAnSNMP3Set()
         {
             When<AddNodeWizardForm>(f =>
             {
@@ -90,9 +90,16 @@ namespace CredentialSetManager.Tests
                 Get<ComboBox>(f, "mDeviceComboBox").Text = "printer";
                 Press(f, "OK");
             });
-
             Assert.Equal(new[] { "printer", "", "True" }, mManager.ShowNetworkPerformanceMonitorWizard());
-            Assert.Equal(new[] { "printer", null, null, null, null }, mManager.GetTop5Devices());
+
+            var credentials = new List<string> { "10.0.0.2", "lab" };
+            credentials.AddRange(PrivateData);
+            mManager.StoreSNMP3Credentials(credentials.ToArray());
+            When<AddNodeWizardForm>(f => Fill(f, "switch", 3, "lab"));
+            Assert.Equal(new[] { "switch", "lab", "user", "authpass", "ctx", "SHA1", "AES", "authkey", "privkey", "privpass", "False" },
+                mManager.ShowNetworkPerformanceMonitorWizard());
+            Assert.Equal(new[] { "switch", "10.0.0.2", "printer", null, null }, mManager.GetTop5Devices());
+            Assert.Equal(new[] { "lab" }, NotNull(mManager.GetSNMP3CredentialsByDevice("switch")));
         }
 
         [Fact]
