@@ -70,7 +70,7 @@ namespace CredentialSetManager.Forms
             this.mDevicesListBox = new ListBox { Width = 200, Height = 160 };
             this.mCredentialsListBox = new CheckedListBox { Width = 200, Height = 160 };
             this.mNameTextBox = new TextBox { Width = 200 };
-            this.mEditPanel = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.TopDown };
+            this.mEditPanel = new FlowLayoutPanel { AutoSize = true, FlowDirection = FlowDirection.TopDown, WrapContents = false };
             this.mButtonsPanel = new FlowLayoutPanel { AutoSize = true, Anchor = AnchorStyles.Right };
             this.mAddDeviceButton = new Button { Text = "Add Device", AutoSize = true };
             this.mOKButton = new Button { Text = "OK", DialogResult = DialogResult.OK };
