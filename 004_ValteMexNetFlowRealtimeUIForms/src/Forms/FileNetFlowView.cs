@@ -69,8 +69,8 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
 
         protected void ShowFile()
         {
-            View.DisplayCaptureControls(false);
             View.DisplayDateControls(true);
+            View.DisplayCaptureControls(false);
             DateTime first, last;
             if (_store.GetTimeRange(out first, out last))
             {
