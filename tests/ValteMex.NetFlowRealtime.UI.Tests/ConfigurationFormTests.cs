@@ -16,6 +16,7 @@ using ValteMex.NetFlowRealtime.UI.Forms;
 using ValteMex.NetFlowRealtime.UI.Properties;
 using ValteMex.NetFlowRealtime.UI.Resources;
 using ValteMex.NetFlowRealtime.UI.TrafficMonitorCore.TrafficMonitor;
+using ValteMex.NetFlowRealtime.UI.TrafficMonitorCore.VendorIcons;
 using Xunit;
 using Timer = System.Windows.Forms.Timer;
 
@@ -57,7 +58,7 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
                     }
                     else if (DateTime.Now - _modals[modal] > TimeSpan.FromSeconds(20))
                     {
-                        _unexpected.Add(modal.GetType().Name);
+                        _unexpected.Add(modal.GetType().Name == "MessageBoxForm" ? Field<string>(modal, "msgbox_text") : modal.GetType().Name);
                         modal.DialogResult = DialogResult.Cancel;
                     }
                 }
@@ -66,6 +67,8 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
             Settings.Default.FirstTimeLaunch = false;
             _form = ConfigurationForm.Instance;
             _form.Show();
+            // The grid stand-in's view flips its scroll bars without end when its rows just fill it (Mono).
+            Grid.Controls.OfType<DataGridView>().Single().ScrollBars = ScrollBars.Vertical;
             Assert.True(WaitFor(() => Field<ReceiverService>(_form, "_receiverService") != null));
         }
 
@@ -109,11 +112,24 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
             Assert.True(WaitFor(() => (lo = Interface("127.0.0.1", 1)) != null && lo.InterfaceName == "lo" && lo.SendingNetFlow));
             Assert.NotEqual("127.0.0.1", lo.DeviceName);
             Assert.True(WaitFor(() => Grid.Rows.Single(r => r.ChildBands[0].Rows.Any(c => c.ListObject == lo)).Description == lo.DeviceName));
-            DeviceCredentialInfo stored;
-            Assert.True(Storage.GetDeviceData("127.0.0.1", out stored));
-            Assert.Equal(SNMPVersion.SNMP2, stored.SNMPVersion);
-            Assert.Equal("public", stored.CredentialSet);
             Assert.True(WaitFor(() => lo.InTraffic > 0 && lo.OutTraffic > 0, 20000));
+        }
+
+        [Fact]
+        public void ALookupWithoutCredentialsTriesCommunityPublicAndReportsIt()
+        {
+            var queue = new DeviceLookupQueue(new DiscoveryDB(DiscoveryDB.DefaultLocation));
+            NewCredentialsEventArgs found = null;
+            NetworkDevice device = null;
+            queue.NewCredentialsFound += (s, e) => found = e;
+            queue.LookupComplete += (s, e) => device = e.Device;
+            queue.LookupDeviceInfo("127.0.0.1");
+            Assert.True(WaitFor(() => device != null));
+            queue.Exit();
+            Assert.Equal(SNMPVersion.SNMP2, found.SNMPVersion);
+            Assert.Equal("public", found.CredentialSet);
+            Assert.Equal("Net-SNMP", device.VendorInfo.Name);
+            Assert.Equal("lo", device.Interfaces[1].InterfaceName);
         }
 
         [Fact]
@@ -253,6 +269,7 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
 
             When<ConfigurationEvalDialog>(dialog => dialog.Close());
             NetFlowApplication.Instance.ChangeRuntimeData(new[] { "device=127.0.0.4", "interfaces=5" });
+            Assert.True(WaitFor(() => !_form.UseWaitCursor));
             Assert.Empty(TrafficForm.TrafficForms);
             Assert.Equal("...", Interface("127.0.0.4", 5).InterfaceName);
             Assert.Same(Interface("127.0.0.4", 5), Grid.Selected.Rows.Single().ListObject);
@@ -310,12 +327,13 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
             _form.Activate();
             box.Focus();
             Assert.True(WaitFor(() => box.Focused));
-            box.Select(5, 7);
-            MenuItem("Edit", "Copy").PerformClick();
-            Assert.True(Field<UltraToolbarsManager>(_form, "ToolbarsManager").Tools["Paste"].SharedProps.Enabled);
-            Assert.Equal("capture", Clipboard.GetText());
             box.Select(0, 0);
             MenuItem("Edit", "Copy").PerformClick();
+            Assert.True(Field<UltraToolbarsManager>(_form, "ToolbarsManager").Tools["Paste"].SharedProps.Enabled);
+            box.Select(5, 7);
+            MenuItem("Edit", "Copy").PerformClick();
+            Assert.Equal("capture", Clipboard.GetText());
+            box.Select(0, 0);
             MenuItem("Edit", "Paste").PerformClick();
             Assert.Equal("capture/tmp/capture.nfc", _form.FileInput);
             box.SelectAll();

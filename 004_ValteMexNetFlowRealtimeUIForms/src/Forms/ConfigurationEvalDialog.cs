@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 namespace ValteMex.NetFlowRealtime.UI.Forms
@@ -25,6 +26,17 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
         public void Complete()
         {
             DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>
+        /// Each wait starts without a result, so that closing the dialog gives Cancel (Mono keeps
+        /// the result of the last time a dialog was shown).
+        /// </summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            if (Visible)
+                DialogResult = DialogResult.None;
+            base.OnVisibleChanged(e);
         }
 
         #region Windows Form Designer generated code
