@@ -74,7 +74,7 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
 
         public void Dispose()
         {
-            foreach (var form in TrafficForm.TrafficForms.ToList())
+            foreach (var form in OpenTrafficForms)
                 form.Close();
             _form.Show();
             _watchdog.Dispose();
@@ -233,7 +233,7 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
 
             _form.FileInput = file;
             Start();
-            Assert.True(WaitFor(() => TrafficForm.TrafficForms.Count == 1 && _form.CaptureInProgress));
+            Assert.True(WaitFor(() => OpenTrafficForms.Count == 1 && _form.CaptureInProgress));
             Assert.False(_form.Visible);
             Assert.True(File.Exists(file + Strings.AnalysisFileExtension));
             Assert.Equal(file + Strings.AnalysisFileExtension, NetFlowApplication.RecentFileList.Files[0]);
@@ -242,12 +242,12 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
             Answer(DialogResult.OK);
             Start();
             Assert.Equal(string.Format(Messages.TooManyCaptures, lo.DeviceName), _messages.Last());
-            TrafficForm.TrafficForms[0].Close();
+            OpenTrafficForms[0].Close();
             Assert.True(WaitFor(() => !_form.CaptureInProgress));
             Answer(DialogResult.No);
             Start();
             Assert.Equal(Messages.OverwriteCapture, _messages.Last());
-            Assert.Empty(TrafficForm.TrafficForms);
+            Assert.Empty(OpenTrafficForms);
             Assert.True(_form.Enabled);
         }
 
@@ -263,14 +263,14 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
                 Send("127.0.0.1", 1);
             });
             NetFlowApplication.Instance.ChangeRuntimeData(new[] { "device=127.0.0.1", "interfaces=1", "community=public" });
-            Assert.True(WaitFor(() => TrafficForm.TrafficForms.Count == 1));
+            Assert.True(WaitFor(() => OpenTrafficForms.Count == 1));
             Assert.Equal("127.0.0.1", NetFlowApplication.RuntimeData.Device.IPAddress);
             Assert.Equal(string.Format(Messages.WaitingForNetFlow, string.Format(Messages.Device, "127.0.0.1")), status);
 
             When<ConfigurationEvalDialog>(dialog => dialog.Close());
             NetFlowApplication.Instance.ChangeRuntimeData(new[] { "device=127.0.0.4", "interfaces=5" });
             Assert.True(WaitFor(() => !_form.UseWaitCursor));
-            Assert.Empty(TrafficForm.TrafficForms);
+            Assert.Empty(OpenTrafficForms);
             Assert.Equal("...", Interface("127.0.0.4", 5).InterfaceName);
             Assert.Same(Interface("127.0.0.4", 5), Grid.Selected.Rows.Single().ListObject);
             Answer(DialogResult.OK);
@@ -286,7 +286,7 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "netflow.mdb"), file, true);
             NetFlowApplication.RecentFileList.Add(file);
             MenuItem("File", "Recent", "1 " + file).PerformClick();
-            Assert.Single(TrafficForm.TrafficForms);
+            Assert.Single(OpenTrafficForms);
             Assert.False(_form.Visible);
         }
 
@@ -314,7 +314,7 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
             {
                 _form.Closing -= veto;
             }
-            Assert.Empty(TrafficForm.TrafficForms);
+            Assert.Empty(OpenTrafficForms);
             Assert.True(_form.Visible && Field<ReceiverService>(_form, "_receiverService").Running);
             Assert.Equal(Shortcut.AltF4, Field<UltraToolbarsManager>(_form, "ToolbarsManager").Tools["Exit"].SharedProps.Shortcut);
         }
@@ -409,6 +409,14 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
             Assert.Equal("/a/cap" + Strings.AnalysisFileExtension, _form.FixExtension("/a/cap"));
             Assert.Equal("/a/cap.txt" + Strings.AnalysisFileExtension, _form.FixExtension("/a/cap.txt"));
             Assert.Equal("/a/cap" + Strings.AnalysisFileExtension.ToUpper(), _form.FixExtension("/a/cap" + Strings.AnalysisFileExtension.ToUpper()));
+        }
+
+        /// <summary>
+        /// The traffic windows not yet disposed (a disposed window stays in TrafficForms).
+        /// </summary>
+        private static List<TrafficForm> OpenTrafficForms
+        {
+            get { return TrafficForm.TrafficForms.Where(form => !form.IsDisposed).ToList(); }
         }
 
         private static UltraGrid Grid
