@@ -331,6 +331,7 @@ namespace Infragistics.Win.UltraWinGrid
                 .OrderBy(c => c.Header.VisiblePosition).ThenBy(c => c.Index).ToList();
             bool fill = _layout.AutoFitStyle == AutoFitStyle.ResizeAllColumns;
             _view.AutoSizeColumnsMode = fill ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+            _view.ScrollBars = fill ? ScrollBars.Vertical : ScrollBars.Both;
             _view.MultiSelect = _layout.Override.SelectTypeRow != SelectType.Single;
             bool same = _view.Columns.Count == columns.Count &&
                 columns.Select((c, i) => c.Key == _view.Columns[i].Name && c.Header.Caption == _view.Columns[i].HeaderText).All(b => b);

@@ -67,8 +67,6 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
             Settings.Default.FirstTimeLaunch = false;
             _form = ConfigurationForm.Instance;
             _form.Show();
-            // The grid stand-in's view flips its scroll bars without end when its rows just fill it (Mono).
-            Grid.Controls.OfType<DataGridView>().Single().ScrollBars = ScrollBars.Vertical;
             Assert.True(WaitFor(() => Field<ReceiverService>(_form, "_receiverService") != null));
         }
 
