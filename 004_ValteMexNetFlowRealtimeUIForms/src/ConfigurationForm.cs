@@ -303,8 +303,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
 
                 _log.Debug("NTA Core: Start listening on port " + SelectedPort);
                 _receiverService.Port = SelectedPort;
-                if (!_receiverService.Running)
-                    _receiverService.Start();
+                _receiverService.Start();
             }
             catch (Exception ex)
             {
