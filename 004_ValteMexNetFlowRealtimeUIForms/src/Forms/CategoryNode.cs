@@ -51,7 +51,11 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
         /// </summary>
         public static string GetTextForNode(IServiceRegistry registry, int port, Protocol protocol)
         {
-            string name = GetServiceName(registry, port, protocol);
+            return GetText(GetServiceName(registry, port, protocol), port);
+        }
+
+        private static string GetText(string name, int port)
+        {
             return name == null ? port.ToString(CultureInfo.CurrentCulture)
                                 : string.Format(CultureInfo.CurrentCulture, "{0} ({1})", name, port);
         }
@@ -86,7 +90,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             }
             service.ServiceName = GetServiceName(_registry, service.Port, service.Protocol);
             protocolNode.Nodes.Add(new CategoryNode(NetFlowDataCategory.Applications, service,
-                                                    GetTextForNode(_registry, service.Port, service.Protocol)));
+                                                    GetText(service.ServiceName, service.Port)));
         }
 
         /// <summary>
@@ -101,7 +105,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
                 {
                     var service = (ServiceInfo)((ICategoryNode)node).Value;
                     service.ServiceName = GetServiceName(registry, service.Port, service.Protocol);
-                    node.Text = GetTextForNode(registry, service.Port, service.Protocol);
+                    node.Text = GetText(service.ServiceName, service.Port);
                 }
             }
         }
