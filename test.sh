@@ -3,7 +3,7 @@
 set -u
 cd "$(dirname "$0")"
 
-PACKAGES="mono-devel xvfb xauth libgdiplus sqlite3 snmp snmpd x11-utils"
+PACKAGES="mono-devel xvfb xauth libgdiplus sqlite3 snmp snmpd x11-utils xdg-utils"
 missing=$(for p in $PACKAGES; do dpkg -s "$p" >/dev/null 2>&1 || echo "$p"; done)
 if [ -n "$missing" ]; then
     apt-get update -q >/dev/null && DEBIAN_FRONTEND=noninteractive apt-get install -y -q $missing >/dev/null || exit 1

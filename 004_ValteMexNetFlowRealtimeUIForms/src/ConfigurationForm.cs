@@ -997,8 +997,8 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
         }
 
         /// <summary>
-        /// The form is disabled during the start. On success it is hidden and the path is added to
-        /// the recent list; on any failure or cancel, it is enabled again.
+        /// The form is disabled during the start and enabled again after it. On success it is hidden
+        /// and the path is added to the recent list.
         /// </summary>
         private void StartAnalysis()
         {
@@ -1028,14 +1028,11 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             }
             finally
             {
+                Enabled = true;
                 if (result)
                 {
                     NetFlowApplication.RecentFileList.Add(newAnalysisPath);
                     Hide();
-                }
-                else
-                {
-                    Enabled = true;
                 }
             }
         }
@@ -1671,7 +1668,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             var file = exePath + "Documentation\\default.htm";
 
             if (System.IO.File.Exists(file))
-                Process.Start("file://" + file);
+                FileHelper.OpenHelp();
         }
 
         private void ConfigurationForm_Shown(object sender, EventArgs e)

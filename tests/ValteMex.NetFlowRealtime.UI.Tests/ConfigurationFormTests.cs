@@ -232,7 +232,7 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
             _form.FileInput = file;
             Start();
             Assert.True(WaitFor(() => OpenTrafficForms.Count == 1 && _form.CaptureInProgress));
-            Assert.False(_form.Visible);
+            Assert.True(_form.Enabled && !_form.Visible);
             Assert.True(File.Exists(file + Strings.AnalysisFileExtension));
             Assert.Equal(file + Strings.AnalysisFileExtension, NetFlowApplication.RecentFileList.Files[0]);
 
@@ -354,10 +354,23 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
             When<ApplicationMappingForm>(f =>
             {
                 ssh.ServiceName = "secure-shell";
+                Field<Button>(f, "AddButton").PerformClick();
+                Field<Button>(f, "AddButton").PerformClick();
                 f.DialogResult = DialogResult.OK;
             });
+            foreach (int port in new[] { 9999, 22 })
+                When<ApplicationMappingShortForm>(add =>
+                {
+                    Field<NumericUpDown>(add, "PortEditor").Value = port;
+                    Field<TextBox>(add, "NameTextBox").Text = "lab";
+                    add.DialogResult = DialogResult.OK;
+                });
+            Answer(DialogResult.OK);
             MenuItem("Tools", "Application Mappings...").PerformClick();
-            Assert.Contains("22,6,secure-shell", File.ReadAllLines(Path.Combine(DirectoryHelper.ApplicationDataLocation, "ServicePorts.csv")));
+            string[] saved = File.ReadAllLines(Path.Combine(DirectoryHelper.ApplicationDataLocation, "ServicePorts.csv"));
+            Assert.Contains("22,6,secure-shell", saved);
+            Assert.Contains("9999,6,lab", saved);
+            Assert.Equal(string.Format(Messages.ServiceExists, 22, "TCP"), _messages.Single());
         }
 
         [Fact]

@@ -1,3 +1,5 @@
+using System;
+using System.Data;
 using System.Windows.Forms;
 using ValteMex.NetFlow.Core.NetFlowProcessing;
 using ValteMex.NetFlowRealtime.UI.Resources;
@@ -12,6 +14,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
     {
         private readonly IServiceRegistry _registry;
         private DataGridView MappingsGrid;
+        private Button AddButton;
         private Button OkButton;
         private Button CancelMappingButton;
 
@@ -26,6 +29,24 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
         {
             MessageBox.Show(owner, string.Format(Messages.ServiceExists, service.Port, service.Protocol),
                             Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+        }
+
+        private void AddButton_Click(object sender, EventArgs e)
+        {
+            using (ApplicationMappingShortForm form = new ApplicationMappingShortForm(new ServiceInfo(0, Protocol.TCP, string.Empty), true))
+            {
+                if (form.ShowDialog(this) != DialogResult.OK)
+                    return;
+                ServiceInfo service = form.PortData;
+                try
+                {
+                    _registry.Data.AddServicePortsInfo(service.Port, (int)service.Protocol, service.ServiceName);
+                }
+                catch (ConstraintException)
+                {
+                    DisplaySerivceExistsAlert(this, service);
+                }
+            }
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
@@ -47,6 +68,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
         private void InitializeComponent()
         {
             this.MappingsGrid = new System.Windows.Forms.DataGridView();
+            this.AddButton = new System.Windows.Forms.Button();
             this.OkButton = new System.Windows.Forms.Button();
             this.CancelMappingButton = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.MappingsGrid)).BeginInit();
@@ -54,6 +76,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             // 
             // MappingsGrid
             // 
+            this.MappingsGrid.AllowUserToAddRows = false;
             this.MappingsGrid.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
             | System.Windows.Forms.AnchorStyles.Left)
             | System.Windows.Forms.AnchorStyles.Right)));
@@ -63,6 +86,16 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             this.MappingsGrid.TabIndex = 0;
             this.MappingsGrid.DataError += new System.Windows.Forms.DataGridViewDataErrorEventHandler(this.MappingsGrid_DataError);
             // 
+            // AddButton
+            // 
+            this.AddButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
+            this.AddButton.Location = new System.Drawing.Point(12, 320);
+            this.AddButton.Name = "AddButton";
+            this.AddButton.Size = new System.Drawing.Size(75, 23);
+            this.AddButton.TabIndex = 1;
+            this.AddButton.Text = "&Add...";
+            this.AddButton.Click += new System.EventHandler(this.AddButton_Click);
+            // 
             // OkButton
             // 
             this.OkButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
@@ -70,7 +103,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             this.OkButton.Location = new System.Drawing.Point(256, 320);
             this.OkButton.Name = "OkButton";
             this.OkButton.Size = new System.Drawing.Size(75, 23);
-            this.OkButton.TabIndex = 1;
+            this.OkButton.TabIndex = 2;
             this.OkButton.Text = "OK";
             // 
             // CancelMappingButton
@@ -80,7 +113,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             this.CancelMappingButton.Location = new System.Drawing.Point(337, 320);
             this.CancelMappingButton.Name = "CancelMappingButton";
             this.CancelMappingButton.Size = new System.Drawing.Size(75, 23);
-            this.CancelMappingButton.TabIndex = 2;
+            this.CancelMappingButton.TabIndex = 3;
             this.CancelMappingButton.Text = "Cancel";
             // 
             // ApplicationMappingForm
@@ -89,6 +122,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             this.CancelButton = this.CancelMappingButton;
             this.ClientSize = new System.Drawing.Size(424, 355);
             this.Controls.Add(this.MappingsGrid);
+            this.Controls.Add(this.AddButton);
             this.Controls.Add(this.OkButton);
             this.Controls.Add(this.CancelMappingButton);
             this.MinimizeBox = false;

@@ -20,7 +20,8 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
         /// </summary>
         public static void OpenHelp()
         {
-            Process.Start(Path.Combine(DirectoryHelper.ExeLocation, "Documentation", "default.htm"));
+            string page = Path.Combine(DirectoryHelper.ExeLocation, "Documentation", "default.htm");
+            Process.Start(new ProcessStartInfo("xdg-open", "\"" + page + "\"") { UseShellExecute = false });
         }
 
         /// <summary>
