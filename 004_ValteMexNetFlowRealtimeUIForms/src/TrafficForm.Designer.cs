@@ -18,8 +18,8 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
         private System.Windows.Forms.Panel pnlSplitControls;
         private System.Windows.Forms.SplitContainer trafficControlsSplitter;
         private Infragistics.Win.Misc.UltraGroupBox ultraGroupBox1;
-        private System.Windows.Forms.DateTimePicker _endTimeEditor;
-        private System.Windows.Forms.DateTimePicker _startTimeEditor;
+        private BoundedDateTimePicker _endTimeEditor;
+        private BoundedDateTimePicker _startTimeEditor;
         private System.Windows.Forms.Panel panel1;
         private System.Windows.Forms.LinkLabel linkNetFlowReports;
         private System.Windows.Forms.LinkLabel linkMonitorMoreNetFlow;
@@ -171,8 +171,8 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             Infragistics.Win.Appearance appearance21 = new Infragistics.Win.Appearance();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(TrafficForm));
             this.RefreshRateEditor = new System.Windows.Forms.NumericUpDown();
-            this._startTimeEditor = new System.Windows.Forms.DateTimePicker();
-            this._endTimeEditor = new System.Windows.Forms.DateTimePicker();
+            this._startTimeEditor = new BoundedDateTimePicker();
+            this._endTimeEditor = new BoundedDateTimePicker();
             this.Form_Fill_Panel = new System.Windows.Forms.Panel();
             this.viewsTrafficSplitter = new System.Windows.Forms.SplitContainer();
             this.ultraGroupBox1 = new Infragistics.Win.Misc.UltraGroupBox();

@@ -72,6 +72,8 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
             Select(form, NetFlowDataCategory.Applications);
             AssertShown(form, 0, "http (80)|4.88 KB", "domain (53)|1.95 KB", "8081|1000 B");
             AssertShown(form, 1, "http (80)|700 B", "ssh (22)|300 B");
+            ((TreeView)form.CategoryView).SelectedNode = ((CategoryPaneView)form.CategoryView).GetTopLevelNode(NetFlowDataCategory.Applications).Nodes[0];
+            AssertShown(form, 0, "http (80)|TCP|4.88 KB", "8081|TCP|1000 B");
             Select(form, NetFlowDataCategory.Endpoints);
             AssertShown(form, 1, "10.0.0.1|1000 B", "10.0.0.2|700 B", "10.0.0.5|300 B");
             Select(form, NetFlowDataCategory.Protocols);
@@ -172,13 +174,15 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
         {
             var first = new DateTime(2024, 1, 1, 12, 0, 0);
             using (var store = new AccessNetFlowDataStore(_file))
-                store.AddFlows(Nic, TrafficDirection.In, new[] { Record(first, 80, 5000), Record(first.AddMinutes(10), 22, 300) });
+                store.AddFlows(Nic, TrafficDirection.In, new[] { Record(first.AddMilliseconds(300), 80, 5000), Record(first.AddMinutes(10).AddMilliseconds(800), 22, 300) });
             TrafficForm form = Show(new FileNetFlowView(new AccessNetFlowDataStore(_file)));
             UltraToolbarsManager toolbars = Get<UltraToolbarsManager>(form, "ToolbarsManager");
             Assert.True(toolbars.Toolbars["Browse"].Visible);
             Assert.False(toolbars.Tools["Period"].SharedProps.Visible);
             Assert.Equal(first, form.MinTime);
             Assert.Equal(first.AddMinutes(10).AddSeconds(1), form.MaxTime);
+            Get<DateTimePicker>(form, "_startTimeEditor").Value = first.AddSeconds(-1);
+            Assert.Equal(first, form.MinTime);
             Select(form, NetFlowDataCategory.Applications);
             Assert.Equal(new[] { "http (80)|4.88 KB", "ssh (22)|300 B" }, Rows(form.TrafficViews[0]));
             Get<DateTimePicker>(form, "_endTimeEditor").Value = first.AddMinutes(5);

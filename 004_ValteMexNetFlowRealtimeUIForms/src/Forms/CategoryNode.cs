@@ -27,8 +27,9 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
     }
 
     /// <summary>
-    /// The Applications view: a node per protocol, under which each application seen is a node
-    /// whose Value is its ServiceInfo, named from the registry.
+    /// The Applications view: a node per protocol, which shows that protocol's applications as
+    /// Protocols does, under which each application seen is a node whose Value is its ServiceInfo,
+    /// named from the registry.
     /// </summary>
     public class ApplicationsCategoryNode : CategoryNode
     {
@@ -41,7 +42,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             _registry = registry;
             foreach (Protocol protocol in new[] { Protocol.TCP, Protocol.UDP })
             {
-                _protocolNodes[protocol] = new CategoryNode(NetFlowDataCategory.Applications, null, protocol.ToString());
+                _protocolNodes[protocol] = new CategoryNode(NetFlowDataCategory.Protocols, (byte)protocol, protocol.ToString());
                 Nodes.Add(_protocolNodes[protocol]);
             }
         }

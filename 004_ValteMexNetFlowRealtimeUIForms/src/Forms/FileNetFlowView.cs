@@ -74,9 +74,10 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             DateTime first, last;
             if (_store.GetTimeRange(out first, out last))
             {
-                View.MinTime = first;
-                // The window leaves out its end, so it ends just after the last flow.
-                View.MaxTime = last.AddSeconds(1);
+                // The pickers step whole seconds: the window starts at the second of the first flow
+                // and, as it leaves out its end, ends at the second after the last flow.
+                View.MinTime = first.AddTicks(-(first.Ticks % TimeSpan.TicksPerSecond));
+                View.MaxTime = last.AddTicks(-(last.Ticks % TimeSpan.TicksPerSecond)).AddSeconds(1);
             }
             View.SetStatusBarText("InterfaceName", "Interface " + _interfaceIndex);
             RefreshViews();
