@@ -173,6 +173,23 @@ namespace CredentialSetManager.Tests
         }
 
         [Fact]
+        public void ShowBandwidthGaugeCredentialsRefusesADeviceThatDoesNotResolveAndStoresNothing()
+        {
+            string message = null;
+            When<BandwidthGaugeWizardForm>(f => Fill(f, "nosuchhost.invalid", 2, "public", "Next >"));
+            When<BandwidthGaugeWizardForm>(f =>
+            {
+                message = Get<Label>(f, "mMessageLabel").Text;
+                Press(f, "Cancel");
+            }, f => Get<Label>(f, "mMessageLabel").Text != TextConstant.HelpTextDeviceCredentials);
+
+            Assert.Null(mManager.ShowBandwidthGaugeCredentials(0, 1000, 0, 30));
+            Assert.Equal("The device does not answer to SNMP with these credentials.", message);
+            Assert.Empty(Stored("select ID from Devices"));
+            Assert.Empty(Stored("select ID from CommunityStrings"));
+        }
+
+        [Fact]
         public void GetLastDeviceWithCredentialsIsNullWithoutHistoryOrWhenTheDeviceIsGone()
         {
             Assert.Null(mManager.GetLastDeviceWithCredentials());
