@@ -160,16 +160,19 @@ namespace CredentialSetManager.Tests
         [Fact]
         public void ShowBandwidthGaugeCredentialsDiscoversTheInterfacesAndTheChosenOnesSpeed()
         {
-            When<BandwidthGaugeWizardForm>(f => Fill(f, "127.0.0.1", 2, "public", "Next >"));
+            When<BandwidthGaugeWizardForm>(f => Fill(f, "127.0.0.1", 2, "wrongcomm", "Next >"));
+            When<BandwidthGaugeWizardForm>(f => Fill(f, "127.0.0.1", 2, "public", "Next >"),
+                f => Get<Label>(f, "mMessageLabel").Text != TextConstant.HelpTextDeviceCredentials);
             When<BandwidthGaugeWizardForm>(f =>
             {
                 Get<ListView>(f, "mInterfacesListView").Items[0].Selected = true;
                 Press(f, "Finish");
             }, f => Get<Label>(f, "mMessageLabel").Text == TextConstant.HelpTextInterfacePort);
 
-            string[] settings = mManager.ShowBandwidthGaugeCredentials(0, 2000, 1, 30);
+            string[] settings = mManager.ShowBandwidthGaugeCredentials(0, 1000, 0, 30);
             Assert.Equal(new[] { "2", "127.0.0.1", "public", "1", "lo", "10000000", "10000000", "30" }, settings.Take(8));
             Assert.Equal(new[] { "public" }, NotNull(mManager.GetCommunityByDevice("127.0.0.1")));
+            Assert.Equal(new[] { "public" }, Stored("select CommunityString from CommunityStrings"));
         }
 
         [Fact]

@@ -66,8 +66,9 @@ namespace CredentialSetManager.Forms
         }
 
         /// <summary>
-        /// On the first step stores the credentials, validates the device and starts the interface discovery;
-        /// on the second step an interface must be chosen.
+        /// On the first step validates the device, then stores the credentials and starts the interface
+        /// discovery (a new SNMPv3 set is asked for first and dropped if the device refuses it); on the second
+        /// step an interface must be chosen.
         /// </summary>
         protected override bool Accept()
         {
@@ -75,20 +76,28 @@ namespace CredentialSetManager.Forms
             {
                 return mInterfacesListView.SelectedItems.Count > 0;
             }
-            if (!base.Accept())
-            {
-                return false;
-            }
             SNMPWrapper snmpWrapper = new SNMPWrapper();
             snmpWrapper.SNMPTimeout = mTimeout;
             snmpWrapper.SNMPRetries = (short)mRetries;
             SNMPVersionType version = GetSNMPVersionSelected();
+            if (version == SNMPVersionType.SNMP3 && SNMP3CredentialsGroupName != String.Empty
+                && mDatabaseHelper.GetSNMP3GroupIndexByName(SNMP3CredentialsGroupName, mSNMP3GroupsTable) == 0
+                && AddPrivateData.AddCredentialSet(SNMP3CredentialsGroupName, mDatabaseHelper, mSNMP3GroupsTable, mSNMP3PrivateTable) == 0)
+            {
+                return false;
+            }
             V3SessionHandleClass sessionHandle = version == SNMPVersionType.SNMP3 ? SNMPWrapper.GetSessionHandle(GetSNMP3CredentialsSet()) : null;
             BandwidthGauge bandwidthGauge = new BandwidthGauge(DeviceName, CommunityString, (short)version, sessionHandle,
                 snmpWrapper, mInterfacesListView, mMessageLabel, mDefaultPollInterval);
             if (!bandwidthGauge.ValidateDevice())
             {
+                mSNMP3GroupsTable.RejectChanges();
+                mSNMP3PrivateTable.RejectChanges();
                 mMessageLabel.Text = "The device does not answer to SNMP with these credentials.";
+                return false;
+            }
+            if (!base.Accept())
+            {
                 return false;
             }
             mBandwidthGauge = bandwidthGauge;
