@@ -1426,11 +1426,9 @@ namespace CredentialSetManager
         /// This method shows the User Interface in order to
         /// get the new credentials that the user composed.
         /// </summary>
-        /// <returns>false.</returns>
-        public bool ShowSNMPRealTimeGraphWizard()
+        public bool ShowSNMPRealTimeGraphWizard(out string[] snmpRealTimeGraphSettings)
         {
-            // Returns false on every path, so the result cannot tell a cancel apart from a stored
-            // change.
+            snmpRealTimeGraphSettings = null;
             DataTable ipTable = null;
             DataTable communityTable = null;
             DataTable communityRelationsTable = null;
@@ -1519,7 +1517,9 @@ namespace CredentialSetManager
                                                   snmp3PrivateTable,
                                                   snmp3RelationsTable);
 
-            return false;
+            snmpRealTimeGraphSettings = new string[] { ((int)version).ToString(), deviceName,
+                version == SNMPVersionType.SNMP3 ? snmp3CredentialName : communityString };
+            return true;
         }
 
         /// <summary>

@@ -49,6 +49,7 @@ namespace CredentialSetManager
         private string[] mIPNetworkBrowserSettings;
         private string[] mIPAddressManagementSettings;
         private string[] mTraceRouteSettings;
+        private string[] mSnmpRealTimeGraphWizardSettings;
 
         /// <summary>
         /// Shows the SNMP credentials dialog.
@@ -299,7 +300,7 @@ namespace CredentialSetManager
         /// </summary>
         public bool ShowSnmpRealTimeGraphWizard()
         {
-            return mCredentialManager.ShowSNMPRealTimeGraphWizard();
+            return mCredentialManager.ShowSNMPRealTimeGraphWizard(out mSnmpRealTimeGraphWizardSettings);
         }
 
         /// <summary>
@@ -327,11 +328,12 @@ namespace CredentialSetManager
         }
 
         /// <summary>
-        /// The SNMP real time graph wizard hands back no settings, so this is always null.
+        /// Returns the SNMP version number, device and community or SNMPv3 set name chosen in the last SNMP real time
+        /// graph wizard, null if it was cancelled.
         /// </summary>
         public object RetrieveShowSnmpRealTimeGraphWizardSettings()
         {
-            return null;
+            return mSnmpRealTimeGraphWizardSettings;
         }
 
         /// <summary>

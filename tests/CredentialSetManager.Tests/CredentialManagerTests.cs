@@ -103,11 +103,13 @@ namespace CredentialSetManager.Tests
         }
 
         [Fact]
-        public void ShowSNMPRealTimeGraphWizardStoresTheCredentialsAndReturnsFalse()
+        public void ShowSNMPRealTimeGraphWizardStoresTheCredentialsAndHandsThemBack()
         {
             When<AddNewSnmpMibVariableForm>(f => Fill(f, "10.0.0.4", 1, "public"));
 
-            Assert.False(mManager.ShowSNMPRealTimeGraphWizard());
+            string[] settings;
+            Assert.True(mManager.ShowSNMPRealTimeGraphWizard(out settings));
+            Assert.Equal(new[] { "1", "10.0.0.4", "public" }, settings);
             Assert.Equal(new[] { "public" }, NotNull(mManager.GetCommunityByDevice("10.0.0.4")));
         }
 

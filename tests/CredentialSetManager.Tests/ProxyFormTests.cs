@@ -45,6 +45,19 @@ namespace CredentialSetManager.Tests
         }
 
         [Fact]
+        public void SnmpRealTimeGraphWizardSettingsAreTheChosenVersionDeviceAndSetAndNoneAfterCancel()
+        {
+            When<AddNewSnmpMibVariableForm>(f => Fill(f, "10.0.0.9", 3, "lab"));
+            When<AddPrivateData>(FillPrivateData);
+            Assert.True(mProxy.ShowSnmpRealTimeGraphWizard());
+            Assert.Equal(new[] { "3", "10.0.0.9", "lab" }, mProxy.RetrieveShowSnmpRealTimeGraphWizardSettings());
+
+            When<AddNewSnmpMibVariableForm>(f => Press(f, "Cancel"));
+            Assert.False(mProxy.ShowSnmpRealTimeGraphWizard());
+            Assert.Null(mProxy.RetrieveShowSnmpRealTimeGraphWizardSettings());
+        }
+
+        [Fact]
         public void TraceRouteSettingsSelectFieldsAndClearTheDnsCache()
         {
             File.Delete(Path.Combine(Path.GetDirectoryName(GetType().Assembly.Location), "trace.db"));
