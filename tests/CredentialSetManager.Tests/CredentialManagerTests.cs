@@ -71,6 +71,7 @@ namespace CredentialSetManager.Tests
             When<DeviceAndCredentialsForm>(f =>
             {
                 Assert.False(Get<ComboBox>(f, "mDeviceComboBox").Enabled);
+                Assert.False(Get<CheckBox>(f, "mStoreCheckBox").Visible);
                 Assert.Equal("public", Get<ComboBox>(f, "mCredentialComboBox").Text);
                 Get<ComboBox>(f, "mCredentialComboBox").Text = "private";
                 Press(f, "OK");

@@ -187,12 +187,14 @@ namespace CredentialSetManager.Forms
         }
 
         /// <summary>
-        /// Fixes the device and prefills the version and credential, so only the credential is edited.
+        /// Fixes the device and prefills the version and credential, so only the credential is edited; the
+        /// credentials are always stored, so the store check box is hidden.
         /// </summary>
         public void ApplyModifyWindowOnly(string device, string credentials, int version)
         {
             DeviceName = device;
             mDeviceComboBox.Enabled = false;
+            mStoreCheckBox.Visible = false;
             ClickSNMPVersionTypeRadioButton(version);
             mCredentialComboBox.Text = credentials;
         }
