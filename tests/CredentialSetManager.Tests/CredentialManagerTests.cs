@@ -71,6 +71,7 @@ namespace CredentialSetManager.Tests
             When<DeviceAndCredentialsForm>(f =>
             {
                 Assert.False(Get<ComboBox>(f, "mDeviceComboBox").Enabled);
+                Assert.False(Get<CheckBox>(f, "mStoreCheckBox").Visible);
                 Assert.Equal("public", Get<ComboBox>(f, "mCredentialComboBox").Text);
                 Get<ComboBox>(f, "mCredentialComboBox").Text = "private";
                 Press(f, "OK");
@@ -103,11 +104,13 @@ namespace CredentialSetManager.Tests
         }
 
         [Fact]
-        public void ShowSNMPRealTimeGraphWizardStoresTheCredentialsAndReturnsFalse()
+        public void ShowSNMPRealTimeGraphWizardStoresTheCredentialsAndHandsThemBack()
         {
             When<AddNewSnmpMibVariableForm>(f => Fill(f, "10.0.0.4", 1, "public"));
 
-            Assert.False(mManager.ShowSNMPRealTimeGraphWizard());
+            string[] settings;
+            Assert.True(mManager.ShowSNMPRealTimeGraphWizard(out settings));
+            Assert.Equal(new[] { "1", "10.0.0.4", "public" }, settings);
             Assert.Equal(new[] { "public" }, NotNull(mManager.GetCommunityByDevice("10.0.0.4")));
         }
 
@@ -160,16 +163,36 @@ namespace CredentialSetManager.Tests
         [Fact]
         public void ShowBandwidthGaugeCredentialsDiscoversTheInterfacesAndTheChosenOnesSpeed()
         {
-            When<BandwidthGaugeWizardForm>(f => Fill(f, "127.0.0.1", 2, "public", "Next >"));
+            When<BandwidthGaugeWizardForm>(f => Fill(f, "127.0.0.1", 2, "wrongcomm", "Next >"));
+            When<BandwidthGaugeWizardForm>(f => Fill(f, "127.0.0.1", 2, "public", "Next >"),
+                f => Get<Label>(f, "mMessageLabel").Text != TextConstant.HelpTextDeviceCredentials);
             When<BandwidthGaugeWizardForm>(f =>
             {
                 Get<ListView>(f, "mInterfacesListView").Items[0].Selected = true;
                 Press(f, "Finish");
             }, f => Get<Label>(f, "mMessageLabel").Text == TextConstant.HelpTextInterfacePort);
 
-            string[] settings = mManager.ShowBandwidthGaugeCredentials(0, 2000, 1, 30);
+            string[] settings = mManager.ShowBandwidthGaugeCredentials(0, 1000, 0, 30);
             Assert.Equal(new[] { "2", "127.0.0.1", "public", "1", "lo", "10000000", "10000000", "30" }, settings.Take(8));
             Assert.Equal(new[] { "public" }, NotNull(mManager.GetCommunityByDevice("127.0.0.1")));
+            Assert.Equal(new[] { "public" }, Stored("select CommunityString from CommunityStrings"));
+        }
+
+        [Fact]
+        public void ShowBandwidthGaugeCredentialsRefusesADeviceThatDoesNotResolveAndStoresNothing()
+        {
+            string message = null;
+            When<BandwidthGaugeWizardForm>(f => Fill(f, "nosuchhost.invalid", 2, "public", "Next >"));
+            When<BandwidthGaugeWizardForm>(f =>
+            {
+                message = Get<Label>(f, "mMessageLabel").Text;
+                Press(f, "Cancel");
+            }, f => Get<Label>(f, "mMessageLabel").Text != TextConstant.HelpTextDeviceCredentials);
+
+            Assert.Null(mManager.ShowBandwidthGaugeCredentials(0, 1000, 0, 30));
+            Assert.Equal("The device does not answer to SNMP with these credentials.", message);
+            Assert.Empty(Stored("select ID from Devices"));
+            Assert.Empty(Stored("select ID from CommunityStrings"));
         }
 
         [Fact]
