@@ -78,11 +78,7 @@ namespace Infragistics.Win.UltraWinStatusBar
         public int Width
         {
             get { return Label.Width; }
-            set
-            {
-                Label.AutoSize = false;
-                Label.Width = value;
-            }
+            set { Label.Width = value; }
         }
 
         public bool Visible
