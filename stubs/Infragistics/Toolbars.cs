@@ -603,6 +603,11 @@ namespace Infragistics.Win.UltraWinToolbars
             public ControlHost(Control control) : base(control)
             {
                 _size = control.Size;
+                // Mono docks an up-down's text box under its spin buttons, which hide right-aligned text.
+                if (control is UpDownBase)
+                {
+                    control.Controls.OfType<TextBox>().First().BringToFront();
+                }
             }
 
             public override Size GetPreferredSize(Size constrainingSize)
