@@ -547,8 +547,7 @@ namespace Infragistics.Win.UltraWinToolbars
         internal override IEnumerable<ToolStripItem> CreateItems(bool inMenu, int width)
         {
             var combo = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-            int labelWidth = SharedProps.Caption == null ? 0 : TextRenderer.MeasureText(Caption, combo.Font).Width;
-            combo.Width = Math.Max(60, (width > 0 ? width : SharedProps.Width) - labelWidth);
+            combo.Width = Math.Max(60, width > 0 ? width : SharedProps.Width);
             combo.SelectedIndexChanged += (sender, e) =>
             {
                 if (combo.SelectedIndex >= 0)
