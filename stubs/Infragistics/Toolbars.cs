@@ -346,8 +346,10 @@ namespace Infragistics.Win.UltraWinToolbars
         {
             item.Available = SharedProps.Visible;
             item.Enabled = SharedProps.Enabled;
-            if (item is ToolStripControlHost)
+            var host = item as ToolStripControlHost;
+            if (host != null)
             {
+                host.Control.Visible = SharedProps.Visible;
                 return;
             }
             item.Text = Caption;
