@@ -95,8 +95,10 @@ namespace Infragistics.Win.UltraWinToolbars
                 return;
             }
             area.Controls.Clear();
-            // A docked control added later sits further out, so the last row goes in first.
-            foreach (UltraToolbar toolbar in _toolbars.OrderByDescending(t => t.DockedRow).ThenByDescending(t => t.DockedColumn))
+            // A docked control added later sits further out, so the last row goes in first and the main menu bar,
+            // which stays above every row, last.
+            foreach (UltraToolbar toolbar in _toolbars.OrderBy(t => t.IsMainMenuBar)
+                .ThenByDescending(t => t.DockedRow).ThenByDescending(t => t.DockedColumn))
             {
                 ToolStrip strip = toolbar.IsMainMenuBar ? new MenuStrip() : new ToolStrip();
                 strip.Dock = DockStyle.Top;
