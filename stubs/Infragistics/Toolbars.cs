@@ -95,8 +95,10 @@ namespace Infragistics.Win.UltraWinToolbars
                 return;
             }
             area.Controls.Clear();
-            // A docked control added later sits further out, so the last row goes in first.
-            foreach (UltraToolbar toolbar in _toolbars.OrderByDescending(t => t.DockedRow).ThenByDescending(t => t.DockedColumn))
+            // A docked control added later sits further out, so the last row goes in first and the main menu bar,
+            // which stays above every row, last.
+            foreach (UltraToolbar toolbar in _toolbars.OrderBy(t => t.IsMainMenuBar)
+                .ThenByDescending(t => t.DockedRow).ThenByDescending(t => t.DockedColumn))
             {
                 ToolStrip strip = toolbar.IsMainMenuBar ? new MenuStrip() : new ToolStrip();
                 strip.Dock = DockStyle.Top;
@@ -346,8 +348,10 @@ namespace Infragistics.Win.UltraWinToolbars
         {
             item.Available = SharedProps.Visible;
             item.Enabled = SharedProps.Enabled;
-            if (item is ToolStripControlHost)
+            var host = item as ToolStripControlHost;
+            if (host != null)
             {
+                host.Control.Visible = SharedProps.Visible;
                 return;
             }
             item.Text = Caption;
@@ -547,8 +551,7 @@ namespace Infragistics.Win.UltraWinToolbars
         internal override IEnumerable<ToolStripItem> CreateItems(bool inMenu, int width)
         {
             var combo = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-            int labelWidth = SharedProps.Caption == null ? 0 : TextRenderer.MeasureText(Caption, combo.Font).Width;
-            combo.Width = Math.Max(60, (width > 0 ? width : SharedProps.Width) - labelWidth);
+            combo.Width = Math.Max(60, width > 0 ? width : SharedProps.Width);
             combo.SelectedIndexChanged += (sender, e) =>
             {
                 if (combo.SelectedIndex >= 0)
@@ -603,6 +606,11 @@ namespace Infragistics.Win.UltraWinToolbars
             public ControlHost(Control control) : base(control)
             {
                 _size = control.Size;
+                // Mono docks an up-down's text box under its spin buttons, which hide right-aligned text.
+                if (control is UpDownBase)
+                {
+                    control.Controls.OfType<TextBox>().First().BringToFront();
+                }
             }
 
             public override Size GetPreferredSize(Size constrainingSize)
