@@ -85,7 +85,8 @@ namespace Infragistics.Win.UltraWinToolbars
         }
 
         /// <summary>
-        /// Builds every toolbar's strip and places the strips in the top dock area by docked row.
+        /// Builds every toolbar's strip, in the font of its window, and places the strips in the top dock area by
+        /// docked row.
         /// </summary>
         private void ShowToolbars()
         {
@@ -103,6 +104,9 @@ namespace Infragistics.Win.UltraWinToolbars
                 ToolStrip strip = toolbar.IsMainMenuBar ? new MenuStrip() : new ToolStrip();
                 strip.Dock = DockStyle.Top;
                 strip.GripStyle = ToolStripGripStyle.Hidden;
+                strip.Font = area.Font;
+                // Mono draws a tool that comes back from the overflow over the first tools.
+                strip.CanOverflow = false;
                 strip.Visible = toolbar.Visible;
                 strip.Tag = toolbar;
                 foreach (ToolBase tool in toolbar.NonInheritedTools)
