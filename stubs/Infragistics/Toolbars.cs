@@ -95,7 +95,11 @@ namespace Infragistics.Win.UltraWinToolbars
             {
                 return;
             }
-            area.Controls.Clear();
+            foreach (ToolStrip old in area.Controls.OfType<ToolStrip>().ToList())
+            {
+                DisposeItems(old.Items);
+                old.Dispose();
+            }
             // A docked control added later sits further out, so the last row goes in first and the main menu bar,
             // which stays above every row, last.
             foreach (UltraToolbar toolbar in _toolbars.OrderBy(t => t.IsMainMenuBar)
@@ -150,6 +154,8 @@ namespace Infragistics.Win.UltraWinToolbars
                 var dropDown = item as ToolStripDropDownItem;
                 if (popup != null && dropDown != null)
                 {
+                    // Mono disposes neither the drop-down nor its items with the menu item.
+                    dropDown.Disposed += (sender, e) => dropDown.DropDown.Dispose();
                     FillMenu(dropDown.DropDownItems, popup);
                     dropDown.DropDownOpening += (sender, e) =>
                     {
@@ -162,10 +168,27 @@ namespace Infragistics.Win.UltraWinToolbars
 
         private void FillMenu(ToolStripItemCollection items, PopupMenuTool popup)
         {
-            items.Clear();
+            DisposeItems(items);
             foreach (ToolBase tool in popup.Tools)
             {
                 AddTool(items, tool, true);
+            }
+        }
+
+        /// <summary>
+        /// Removes the items that are replaced and disposes them here, on the window's thread: left to the finalizer,
+        /// Mono lays out their old drop-downs there and GDI+ fails, which ends the process. A control of the form
+        /// that a ControlHost shows stays the form's.
+        /// </summary>
+        private static void DisposeItems(ToolStripItemCollection items)
+        {
+            foreach (ToolStripItem item in items.Cast<ToolStripItem>().ToList())
+            {
+                items.Remove(item);
+                if (!(item is ControlContainerTool.ControlHost))
+                {
+                    item.Dispose();
+                }
             }
         }
 
@@ -603,12 +626,14 @@ namespace Infragistics.Win.UltraWinToolbars
         /// <summary>
         /// Keeps the hosted control at the size the form gave it.
         /// </summary>
-        private sealed class ControlHost : ToolStripControlHost
+        internal sealed class ControlHost : ToolStripControlHost
         {
             private readonly Size _size;
 
             public ControlHost(Control control) : base(control)
             {
+                // Its finalizer would dispose the form's control.
+                GC.SuppressFinalize(this);
                 _size = control.Size;
                 // Mono docks an up-down's text box under its spin buttons, which hide right-aligned text.
                 if (control is UpDownBase)
