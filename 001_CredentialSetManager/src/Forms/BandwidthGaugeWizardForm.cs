@@ -80,9 +80,7 @@ namespace CredentialSetManager.Forms
             snmpWrapper.SNMPTimeout = mTimeout;
             snmpWrapper.SNMPRetries = (short)mRetries;
             SNMPVersionType version = GetSNMPVersionSelected();
-            if (version == SNMPVersionType.SNMP3 && SNMP3CredentialsGroupName != String.Empty
-                && mDatabaseHelper.GetSNMP3GroupIndexByName(SNMP3CredentialsGroupName, mSNMP3GroupsTable) == 0
-                && AddPrivateData.AddCredentialSet(SNMP3CredentialsGroupName, mDatabaseHelper, mSNMP3GroupsTable, mSNMP3PrivateTable) == 0)
+            if (SNMP3CredentialsGroupName != String.Empty && GetOrAddSNMP3CredentialSet(SNMP3CredentialsGroupName) == 0)
             {
                 return false;
             }

@@ -239,14 +239,10 @@ namespace CredentialSetManager.Forms
             }
             if (version == SNMPVersionType.SNMP3)
             {
-                int setKey = mDatabaseHelper.GetSNMP3GroupIndexByName(credential, mSNMP3GroupsTable);
+                int setKey = GetOrAddSNMP3CredentialSet(credential);
                 if (setKey == 0)
                 {
-                    setKey = AddPrivateData.AddCredentialSet(credential, mDatabaseHelper, mSNMP3GroupsTable, mSNMP3PrivateTable);
-                    if (setKey == 0)
-                    {
-                        return false;
-                    }
+                    return false;
                 }
                 mDatabaseHelper.AssociateExistingDeviceAndSNMP3CredentialSet(deviceKey, setKey, mSNMP3RelationsTable);
             }
@@ -261,6 +257,16 @@ namespace CredentialSetManager.Forms
             }
             new DeviceAndCredentialsRecentlies().Store(device, version, credential);
             return true;
+        }
+
+        /// <summary>
+        /// The key of the SNMPv3 set of that name; a new set's private data is asked for first, and 0 means
+        /// the user refused it.
+        /// </summary>
+        protected int GetOrAddSNMP3CredentialSet(string name)
+        {
+            int setKey = mDatabaseHelper.GetSNMP3GroupIndexByName(name, mSNMP3GroupsTable);
+            return setKey != 0 ? setKey : AddPrivateData.AddCredentialSet(name, mDatabaseHelper, mSNMP3GroupsTable, mSNMP3PrivateTable);
         }
     }
 }
