@@ -30,7 +30,7 @@ namespace CredentialSetManager
 
             mLogger.Info(string.Format(Resources.TheConnectionStringIs, mConnectionString));
             OleDbConnection connection = new OleDbConnection(mConnectionString);
-            OleDbDataAdapter adapter = new OleDbDataAdapter(query, mConnectionString);
+            OleDbDataAdapter adapter = new OleDbDataAdapter(query, connection);
 
             try
             {
@@ -47,6 +47,10 @@ namespace CredentialSetManager
             {
                 mLogger.Error(string.Format(Resources.CannotRetrieveData, tableName));
                 throw new Exception(string.Format("Error: {0}", exc.Errors[0].Message));
+            }
+            finally
+            {
+                connection.Close();
             }
 
             return dataTable;
@@ -260,6 +264,10 @@ namespace CredentialSetManager
                 mLogger.Error(Resources.CannotStoreSNMP3Credentials, exc);
                 throw new Exception(string.Format("Error: {0}", exc.Errors[0].Message));
             }
+            finally
+            {
+                connection.Close();
+            }
 
             return true;
         }
@@ -333,6 +341,10 @@ namespace CredentialSetManager
             {
                 mLogger.Error("Can't store SNMPv2 credentials.", exc);
                 throw new Exception(string.Format("Error: {0}", exc.Errors[0].Message));
+            }
+            finally
+            {
+                connection.Close();
             }
 
             return true;
@@ -763,6 +775,10 @@ namespace CredentialSetManager
                     mLogger.Error( Resources.CannotStoreSNMP2Credentials, exc); 
                     throw new Exception(String.Format("Error: {0}", exc.Errors[0].Message));
                 }
+                finally
+                {
+                    connection.Close();
+                }
             }
             else
             {
@@ -845,6 +861,10 @@ namespace CredentialSetManager
                 {
                     mLogger.Error( Resources.CannotStoreSNMP3Credentials, exc);
                     throw new Exception(String.Format("Error: {0}", exc.Errors[0].Message));
+                }
+                finally
+                {
+                    connection.Close();
                 }
 
             }
@@ -994,6 +1014,7 @@ namespace CredentialSetManager
             {
                 if (oleDbTransaction != null)
                     oleDbTransaction.Rollback();
+                throw;
             }
             finally
             {

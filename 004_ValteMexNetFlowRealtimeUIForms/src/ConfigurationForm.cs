@@ -761,7 +761,8 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             using (var unknownVendor = GetUnknownVendor())
                 foreach (NetworkDevice device in devices)
                 {
-                    device.VendorInfo.VendorIcon = (Image)unknownVendor.VendorIcon.Clone();
+                    if (unknownVendor != null)
+                        device.VendorInfo.VendorIcon = (Image)unknownVendor.VendorIcon.Clone();
                     AddDevice(device, false);
                 }
         }
@@ -941,7 +942,8 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             {
                 while (_waitingForNetFlowData)
                 {
-                    var nliInfo = GetSelectedInterfaces();
+                    List<NetworkInterfaceInfo> nliInfo = null;
+                    InvokeMethod(delegate { nliInfo = GetSelectedInterfaces(); });
 
                     if (nliInfo.Count > 0)
                     {
@@ -1055,6 +1057,11 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             catch (ApplicationException ex)
             {
                 _log.Error("Error starting capture", ex);
+                var message = string.Format(Messages.ErrorStartingAnalysis, ex.Message);
+                MessageBox.Show(this, message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+            catch (IOException ex)
+            {
                 var message = string.Format(Messages.ErrorStartingAnalysis, ex.Message);
                 MessageBox.Show(this, message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

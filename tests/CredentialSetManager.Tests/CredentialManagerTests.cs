@@ -41,6 +41,12 @@ namespace CredentialSetManager.Tests
             Assert.Equal(PrivateData, mManager.GetSNMP3PrivateData("lab"));
             Assert.Equal(new[] { CryptoServices.DESEncrypt("privpass", DESKeys.key, DESKeys.vector) },
                 Stored("select PrivatePassword from CredentialsSet"));
+
+            credentials[0] = "10.0.0.9";
+            credentials[1] = "lab2";
+            credentials[7] = "pr\u00efvp\u00e4ss";
+            Assert.True(mManager.StoreSNMP3Credentials(credentials.ToArray()));
+            Assert.Equal("pr\u00efvp\u00e4ss", mManager.GetSNMP3PrivateData("lab2")[5]);
         }
 
         [Fact]
@@ -112,6 +118,11 @@ namespace CredentialSetManager.Tests
             Assert.True(mManager.ShowSNMPRealTimeGraphWizard(out settings));
             Assert.Equal(new[] { "1", "10.0.0.4", "public" }, settings);
             Assert.Equal(new[] { "public" }, NotNull(mManager.GetCommunityByDevice("10.0.0.4")));
+
+            Stored("create trigger full before insert on CommunityStrings begin select raise(abort, 'disk full'); end");
+            When<AddNewSnmpMibVariableForm>(f => Fill(f, "10.0.0.5", 1, "private"));
+            Assert.ThrowsAny<System.Exception>(() => mManager.ShowSNMPRealTimeGraphWizard(out settings));
+            Assert.Equal(new[] { "10.0.0.4" }, Stored("select IP from Devices"));
         }
 
         [Fact]

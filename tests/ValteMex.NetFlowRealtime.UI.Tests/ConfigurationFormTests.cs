@@ -228,6 +228,13 @@ namespace ValteMex.NetFlowRealtime.UI.Tests
             Answer(DialogResult.OK);
             Start();
             Assert.Equal(new[] { Messages.InterfaceIsNotSelected, Messages.InvalidPath }, _messages);
+            File.WriteAllText(file, string.Empty);
+            _form.FileInput = Path.Combine(file, "capture");
+            Answer(DialogResult.OK);
+            Start();
+            Assert.StartsWith(string.Format(Messages.ErrorStartingAnalysis, string.Empty), _messages.Last());
+            Assert.Empty(OpenTrafficForms);
+            File.Delete(file);
 
             _form.FileInput = file;
             Start();

@@ -66,7 +66,7 @@ namespace CredentialSetManager.CryptoModule
         /// <returns></returns>
         private static byte[] Split(string ToSplit)
         {
-            System.Text.ASCIIEncoding encode = new ASCIIEncoding();
+            System.Text.UTF8Encoding encode = new UTF8Encoding();
             return encode.GetBytes(ToSplit);
         }
 
@@ -77,7 +77,7 @@ namespace CredentialSetManager.CryptoModule
         /// <returns></returns>
         private static string Join(byte[] Bytes)
         {
-            System.Text.ASCIIEncoding encode = new ASCIIEncoding();
+            System.Text.UTF8Encoding encode = new UTF8Encoding();
             return encode.GetString(Bytes);
         }
 
@@ -118,8 +118,9 @@ namespace CredentialSetManager.CryptoModule
                 CheckDESParameters(PlainText, Key, InitVector);
                 byte[] input = Split(PlainText);
 
-                return Convert.ToBase64String(new DESCryptoServiceProvider().CreateEncryptor(Split(Key), Split(InitVector))
-                    .TransformFinalBlock(input, 0, input.Length));
+                using (DESCryptoServiceProvider provider = new DESCryptoServiceProvider())
+                using (ICryptoTransform transform = provider.CreateEncryptor(Split(Key), Split(InitVector)))
+                    return Convert.ToBase64String(transform.TransformFinalBlock(input, 0, input.Length));
             }
 
             return PlainText;
@@ -141,8 +142,9 @@ namespace CredentialSetManager.CryptoModule
 
                 byte[] input = Convert.FromBase64String(CryptedText);
 
-                return Join(new DESCryptoServiceProvider().CreateDecryptor(Split(Key), Split(InitVector))
-                    .TransformFinalBlock(input, 0, input.Length));
+                using (DESCryptoServiceProvider provider = new DESCryptoServiceProvider())
+                using (ICryptoTransform transform = provider.CreateDecryptor(Split(Key), Split(InitVector)))
+                    return Join(transform.TransformFinalBlock(input, 0, input.Length));
             }
             return CryptedText;
         }

@@ -101,6 +101,7 @@ namespace CredentialSetManager.Helpers
             {
                 Ping ping = new Ping();
                 PingReply pingReply = ping.Send(mDeviceName);
+                ping.Dispose();
                 if (pingReply.Status == IPStatus.Success)
                 {
                     mIpAddress = mDeviceName;
@@ -363,6 +364,10 @@ namespace CredentialSetManager.Helpers
                                 mFinishedEventHandler();
                             }
                         }
+                    }
+                    else if (mFinishedEventHandler != null)
+                    {
+                        mFinishedEventHandler();
                     }
                     break;
             }
