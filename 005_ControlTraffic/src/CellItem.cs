@@ -13,11 +13,11 @@ namespace ControlTraffic
             internal set { _value = value; }
         }
 
-        private string _dispalyText;
+        private string _displayText;
         public string DisplayText
         {
-            get { return _dispalyText; }
-            internal set { _dispalyText = value; }
+            get { return _displayText; }
+            internal set { _displayText = value; }
         }
 
         private GridEntityType _cellType;
