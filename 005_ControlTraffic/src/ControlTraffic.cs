@@ -119,9 +119,9 @@ namespace ControlTraffic
             ApplyEditors();
         }
 
-        public void RemoveDisplayFilter(string columName)
+        public void RemoveDisplayFilter(string columnName)
         {
-            _filters.Remove(columName);
+            _filters.Remove(columnName);
             ApplyEditors();
         }
 

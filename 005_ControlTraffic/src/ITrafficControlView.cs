@@ -19,7 +19,7 @@ namespace ControlTraffic
 
         void ClearDisplayFilters();
 
-        void RemoveDisplayFilter(string columName);
+        void RemoveDisplayFilter(string columnName);
 
         /// <summary>
         /// Installs a display filter for one column's values, so each cell shown in that column is
