@@ -334,7 +334,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
 
                         // This blocks in a modal wait dialog until flow data is seen or the dialog
                         // is closed.
-                        BegingWaitingNetFlowData();
+                        BeginWaitingNetFlowData();
                         break;
                     }
                 }
@@ -917,7 +917,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
         /// The polling thread runs while ShowDialog blocks here. Closing the dialog clears
         /// _waitingForNetFlowData and ends the loop within about one second.
         /// </summary>
-        private void BegingWaitingNetFlowData()
+        private void BeginWaitingNetFlowData()
         {
             _waitingForNetFlowData = true;
 
