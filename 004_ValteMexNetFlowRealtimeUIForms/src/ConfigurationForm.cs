@@ -307,8 +307,8 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             }
             catch (Exception ex)
             {
-                string str = string.Format(Messages.ErrorStartingNetFlowReceiver, SelectedPort);
-                MessageBox.Show(this, str, Application.ProductName, MessageBoxButtons.OK);
+                string message = string.Format(Messages.ErrorStartingNetFlowReceiver, SelectedPort);
+                MessageBox.Show(this, message, Application.ProductName, MessageBoxButtons.OK);
                 _log.ErrorFormat("NTA Core: Error starting NetFlow receiver service {0}", ex.Message);
             }
             _log.Debug("NTA Core: Initializing complete successfully.");
@@ -405,10 +405,10 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
         {
             lock (_collectors)
             {
-                NetFlowCollector d;
-                if (_collectors.TryGetValue(interfaceItem.DeviceIPAddress, out d) && d.HasInterface(interfaceItem.SnmpIndex))
+                NetFlowCollector collector;
+                if (_collectors.TryGetValue(interfaceItem.DeviceIPAddress, out collector) && collector.HasInterface(interfaceItem.SnmpIndex))
                 {
-                    var nic = d.GetInterface(interfaceItem.SnmpIndex);
+                    var nic = collector.GetInterface(interfaceItem.SnmpIndex);
                     // The interface counts as sending only if a flow was seen within
                     // NetFlowTimeout seconds. For example, a timeout of 60 with a last flow 45 s
                     // ago gives true, and with 75 s ago gives false.
@@ -942,12 +942,12 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             {
                 while (_waitingForNetFlowData)
                 {
-                    List<NetworkInterfaceInfo> nliInfo = null;
-                    InvokeMethod(delegate { nliInfo = GetSelectedInterfaces(); });
+                    List<NetworkInterfaceInfo> selectedInterfaces = null;
+                    InvokeMethod(delegate { selectedInterfaces = GetSelectedInterfaces(); });
 
-                    if (nliInfo.Count > 0)
+                    if (selectedInterfaces.Count > 0)
                     {
-                        var inf = nliInfo[0];
+                        var inf = selectedInterfaces[0];
                         // "..." is the interface name used before the device lookup has filled it
                         // in. Such an interface is not polled yet.
                         if (inf.InterfaceName != "...")

@@ -127,13 +127,13 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             {
                 // Value holds the DataValue of the chosen item (5, 10, 15, 30, 45 or 60). The
                 // unboxing cast needs an item selected and an int stored.
-                var test = GetTool<ComboBoxTool>("Period");
-                return (int)test.Value;
+                var periodTool = GetTool<ComboBoxTool>("Period");
+                return (int)periodTool.Value;
             }
             set
             {
-                var test = GetTool<ComboBoxTool>("Period");
-                test.Value = value;
+                var periodTool = GetTool<ComboBoxTool>("Period");
+                periodTool.Value = value;
             }
         }
 
@@ -142,13 +142,13 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             get
             {
                 // Value is one of the Top-N DataValues: 2, 5, 10, 20 or 50.
-                var test = GetTool<ComboBoxTool>("Display");
-                return (int) test.Value;
+                var displayTool = GetTool<ComboBoxTool>("Display");
+                return (int) displayTool.Value;
             }
             set
             {
-                var test = GetTool<ComboBoxTool>("Display");
-                test.Value = value;
+                var displayTool = GetTool<ComboBoxTool>("Display");
+                displayTool.Value = value;
             }
         }
 
@@ -156,16 +156,16 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
         {
             get
             {
-                var unitType = GetTool<ComboBoxTool>("Units");
+                var unitsTool = GetTool<ComboBoxTool>("Units");
                 // The combo stores ints 0 to 6, Bytes through Gigabytes, which are cast straight
                 // to UnitType. The list order must match the enum's numeric values.
-                int val = Convert.ToInt32(unitType.Value);
+                int val = Convert.ToInt32(unitsTool.Value);
                 return (UnitType)val;
             }
             set
             {
-                var unitType = GetTool<ComboBoxTool>("Units");
-                unitType.Value = (int)value;
+                var unitsTool = GetTool<ComboBoxTool>("Units");
+                unitsTool.Value = (int)value;
             }
         }
 
@@ -260,10 +260,10 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             }
         }
 
-        private void SetChartTitles(string p)
+        private void SetChartTitles(string title)
         {
-            controlTrafficOut.ChartTitle = p;
-            controlTrafficIn.ChartTitle = p;
+            controlTrafficOut.ChartTitle = title;
+            controlTrafficIn.ChartTitle = title;
         }
 
         protected override void OnShown(EventArgs e)
@@ -380,12 +380,12 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
                 {
                     return;
                 }
-                ServiceInfo serivce = form.PortData;
+                ServiceInfo service = form.PortData;
                 var row = mServiceRegistry.Data.NewServicePortsInfo();
 
-                row.Port = serivce.Port;
-                row.Protocol = (int)serivce.Protocol;
-                row.ServiceName = serivce.ServiceName;
+                row.Port = service.Port;
+                row.Protocol = (int)service.Protocol;
+                row.ServiceName = service.ServiceName;
                 // The row is added before the node is touched. When AddServicePortsInfo throws
                 // ConstraintException because the port and protocol pair already exists, the node
                 // text and ServiceName stay unchanged and an alert is shown instead.
@@ -393,12 +393,12 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
                 {
                     mServiceRegistry.Data.AddServicePortsInfo(row);
                     mServiceRegistry.Save();
-                    data.ServiceName = serivce.ServiceName;
-                    node.Text = ApplicationsCategoryNode.GetTextForNode(mServiceRegistry, serivce.Port, serivce.Protocol);
+                    data.ServiceName = service.ServiceName;
+                    node.Text = ApplicationsCategoryNode.GetTextForNode(mServiceRegistry, service.Port, service.Protocol);
                 }
                 catch (ConstraintException)
                 {
-                    ApplicationMappingForm.DisplaySerivceExistsAlert(this, serivce);
+                    ApplicationMappingForm.DisplaySerivceExistsAlert(this, service);
                 }
             }
         }
@@ -411,7 +411,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
 
         private void SaveChart()
         {
-            int charIndex = 0;
+            int chartIndex = 0;
             using (ChartSelectionForm selectForm = new ChartSelectionForm())
             {
                 selectForm.Caption = Strings.ChartToSave;
@@ -420,7 +420,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
                     return;
                 }
 
-                charIndex = selectForm.CheckedIndex;
+                chartIndex = selectForm.CheckedIndex;
             }
             string location = null;
             int filterIndex = 0;
@@ -438,7 +438,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
                 filterIndex = save.FilterIndex;
             }
             // Chart index 0 is inbound; any other index is outbound.
-            TrafficControl currentControl = charIndex == 0 ? controlTrafficIn : controlTrafficOut;
+            TrafficControl currentControl = chartIndex == 0 ? controlTrafficIn : controlTrafficOut;
             ImageFormat imageType = ImageFormat.Bmp;
             // FilterIndex is 1-based and follows the order of entries in
             // Strings.ImageSaveFileFilter: 1 Bmp, 2 Jpeg, 3 Png, 4 Gif. Any other index keeps Bmp.
@@ -896,7 +896,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             }
             else
             {
-                int charIndex;
+                int chartIndex;
                 using (ChartSelectionForm selectForm = new ChartSelectionForm())
                 {
                     selectForm.Caption = Strings.ChartToClipboard;
@@ -905,11 +905,11 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
                         return;
                     }
 
-                    charIndex = selectForm.CheckedIndex;
+                    chartIndex = selectForm.CheckedIndex;
                 }
 
                 // Index 0 is the inbound chart, as in SaveChart.
-                if (charIndex == 0)
+                if (chartIndex == 0)
                 {
                     controlTrafficIn.DoCopy();
                 }
@@ -1135,10 +1135,10 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
                 // Clamp to the picker's lower limit, because DateTimePicker rejects dates before
                 // DateTimePicker.MinDateTime. Both editors get the same MinDate before the start
                 // editor's Value is set, so the value always lies within the allowed range.
-                DateTime maxDate = GetMaxDate(DateTimePicker.MinDateTime, value);
-                _endTimeEditor.MinDate = maxDate;
-                _startTimeEditor.MinDate = maxDate;
-                _startTimeEditor.Value = maxDate;  
+                DateTime minDate = GetMaxDate(DateTimePicker.MinDateTime, value);
+                _endTimeEditor.MinDate = minDate;
+                _startTimeEditor.MinDate = minDate;
+                _startTimeEditor.Value = minDate;  
             }
         }
 
