@@ -163,7 +163,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
 
         public string FileInput
         {
-            get { return fileInput.Text.ToString(); }
+            get { return fileInput.Text; }
             set { fileInput.Text = value; }
         }
         #endregion
@@ -386,7 +386,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
 
             foreach (NetworkInterface data in interfaces)
             {
-                var intf = new NetworkInterfaceInfo(device, (int)data.SNMPIndex, data.Name);
+                var intf = new NetworkInterfaceInfo(device, data.SNMPIndex, data.Name);
                 device.Interfaces.Add(intf);
             }
 

@@ -335,8 +335,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
             _settings.ViewSplitterPosition = viewsTrafficSplitter.SplitterDistance;
             _settings.ChartSplitterPosition = trafficControlsSplitter.SplitterDistance;
             _settings.DisplayLimit = DisplayLimit;
-            // RefreshRate is already an int; the value saved is the rounded editor value.
-            _settings.RefreshRate = Convert.ToInt32(RefreshRate);
+            _settings.RefreshRate = RefreshRate;
             _settings.DisplayPeriod = DisplayPeriod;
             _settings.UnitDisplay = DisplayUnits;
 
