@@ -233,8 +233,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
 
         private static string GetTemplateDB()
         {
-            string exeLocation = DirectoryHelper.ExeLocation;
-            return Path.Combine(exeLocation, "netflow.mdb");
+            return Path.Combine(DirectoryHelper.ExeLocation, "netflow.mdb");
         }
 
         /// <summary>
@@ -1302,8 +1301,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
                 dlg.Filter = Strings.OpenFileFilter;
                 dlg.AddExtension = true;
 
-                var initialDirectory = DirectoryHelper.CaptureDocumentsDirectory;
-                dlg.InitialDirectory = initialDirectory;
+                dlg.InitialDirectory = DirectoryHelper.CaptureDocumentsDirectory;
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
                     fileInput.Text = dlg.FileName;

@@ -159,8 +159,7 @@ namespace ValteMex.NetFlowRealtime.UI.Forms
                 var unitsTool = GetTool<ComboBoxTool>("Units");
                 // The combo stores ints 0 to 6, Bytes through Gigabytes, which are cast straight
                 // to UnitType. The list order must match the enum's numeric values.
-                int val = Convert.ToInt32(unitsTool.Value);
-                return (UnitType)val;
+                return (UnitType)Convert.ToInt32(unitsTool.Value);
             }
             set
             {
