@@ -16,7 +16,7 @@ namespace CredentialSetManager
     internal class DatabaseHelper
     {
         /// <summary>
-        /// Normalizes the specified string. Replaces single qoute with two single quotes.
+        /// Normalizes the specified string. Replaces single quote with two single quotes.
         /// </summary>
         /// <param name="inString">The input string.</param>
         /// <returns>Formatted string.</returns>
@@ -602,13 +602,13 @@ namespace CredentialSetManager
         }
 
         /// <summary>
-        /// Associates the exisiting device and community string.
+        /// Associates the existing device and community string.
         /// </summary>
         /// <param name="deviceIndex">The device index.</param>
         /// <param name="communityStringIndex">The community string index.</param>
         /// <param name="communityRelations">The community relations.</param>
         /// <returns></returns>
-        public bool AssociateExisitingDeviceAndCommunityString(int deviceIndex, int communityStringIndex, DataTable communityRelations)
+        public bool AssociateExistingDeviceAndCommunityString(int deviceIndex, int communityStringIndex, DataTable communityRelations)
         {
             try
             {

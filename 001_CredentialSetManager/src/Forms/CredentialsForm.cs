@@ -283,7 +283,7 @@ namespace CredentialSetManager.Forms
             }
             else if (communityKey != 0)
             {
-                mDatabaseHelper.AssociateExisitingDeviceAndCommunityString(deviceKey, communityKey, mCommunityRelationsTable);
+                mDatabaseHelper.AssociateExistingDeviceAndCommunityString(deviceKey, communityKey, mCommunityRelationsTable);
             }
             else
             {

@@ -253,7 +253,7 @@ namespace CredentialSetManager.Forms
                 {
                     communityKey = mDatabaseHelper.AddCommunityString(credential, mCommunityTable);
                 }
-                mDatabaseHelper.AssociateExisitingDeviceAndCommunityString(deviceKey, communityKey, mCommunityRelationsTable);
+                mDatabaseHelper.AssociateExistingDeviceAndCommunityString(deviceKey, communityKey, mCommunityRelationsTable);
             }
             new DeviceAndCredentialsRecentlies().Store(device, version, credential);
             return true;
