@@ -313,22 +313,22 @@ namespace CredentialSetManager
         /// <returns></returns>
         public DataTable GetCommunitiesByDeviceID(int IPKey, DataTable CommunityRelationsSet, DataTable CommunitySet)
         {
-            DataTable tempt = CommunitySet.Clone();
+            DataTable deviceCommunities = CommunitySet.Clone();
             DataRow[] rows = CommunityRelationsSet.Select("IPKey='" + IPKey + "'");
-            foreach (DataRow temptrow in rows)
+            foreach (DataRow relationRow in rows)
             {
-                DataRow[] communities = CommunitySet.Select("ID='" + temptrow[2] + "'");
+                DataRow[] communities = CommunitySet.Select("ID='" + relationRow[2] + "'");
 
                 if (communities.Length != 0)
                 {
-                    DataRow newRow = tempt.NewRow();
+                    DataRow newRow = deviceCommunities.NewRow();
                     newRow[0] = communities[0][0];
                     newRow[1] = communities[0][1];
 
-                    tempt.Rows.Add(newRow);
+                    deviceCommunities.Rows.Add(newRow);
                 }
             }
-            return tempt;
+            return deviceCommunities;
         }
 
         /// <summary>
@@ -340,22 +340,22 @@ namespace CredentialSetManager
         /// <returns></returns>
         public DataTable GetSNMP3GroupByDeviceID(int IPKey, DataTable SNMP3GroupRelationsSet, DataTable SNMP3GroupSet)
         {
-            DataTable tempt = SNMP3GroupSet.Clone();
+            DataTable deviceGroups = SNMP3GroupSet.Clone();
             DataRow[] rows = SNMP3GroupRelationsSet.Select("IPKey='" + IPKey + "'");
-            foreach (DataRow temptrow in rows)
+            foreach (DataRow relationRow in rows)
             {
-                DataRow[] communities = SNMP3GroupSet.Select("ID='" + temptrow[2] + "'");
+                DataRow[] groups = SNMP3GroupSet.Select("ID='" + relationRow[2] + "'");
 
-                if (communities.Length != 0)
+                if (groups.Length != 0)
                 {
-                    DataRow newRow = tempt.NewRow();
-                    newRow[0] = communities[0][0];
-                    newRow[1] = communities[0][1];
+                    DataRow newRow = deviceGroups.NewRow();
+                    newRow[0] = groups[0][0];
+                    newRow[1] = groups[0][1];
 
-                    tempt.Rows.Add(newRow);
+                    deviceGroups.Rows.Add(newRow);
                 }
             }
-            return tempt;
+            return deviceGroups;
         }
         
         /// <summary>
@@ -394,9 +394,9 @@ namespace CredentialSetManager
         /// </returns>
         private bool DiscoverData(string data, DataTable SNMP3GroupNameSet, DataTable communitySet)
         {
-            bool result1 = IsCommunityPresent(data, communitySet);
-            bool result2 = IsSNMP3CredentialNamePresent(data, SNMP3GroupNameSet);
-            if (result1 || result2)
+            bool isCommunity = IsCommunityPresent(data, communitySet);
+            bool isSNMP3CredentialName = IsSNMP3CredentialNamePresent(data, SNMP3GroupNameSet);
+            if (isCommunity || isSNMP3CredentialName)
             {
                 return true;
             }
@@ -406,16 +406,16 @@ namespace CredentialSetManager
         /// <summary>
         /// Adds the relations. INSERT statement for NetObject - X-Credentials related table.
         /// </summary>
-        /// <param name="Key1">The key1.</param>
-        /// <param name="Key2">The key2.</param>
+        /// <param name="deviceKey">The device key.</param>
+        /// <param name="credentialKey">The credential key.</param>
         /// <param name="relationsSet">The relations set.</param>
         /// <returns></returns>
-        public int AddRelations(int Key1, int Key2, DataTable relationsSet)
+        public int AddRelations(int deviceKey, int credentialKey, DataTable relationsSet)
         {
             int index = 0;
             index = FindMaxIDFromTable(relationsSet);
 
-            relationsSet.Rows.Add(index, Key1, Key2);
+            relationsSet.Rows.Add(index, deviceKey, credentialKey);
 
             return index;
         }
@@ -499,13 +499,13 @@ namespace CredentialSetManager
         {
             DataRow[] rows = table.Select();
             int index = 0;
-            int maxindex;
-            foreach (DataRow temptrow in rows)
+            int rowID;
+            foreach (DataRow row in rows)
             {
-                maxindex = (int)temptrow["ID"];
-                if (maxindex > index)
+                rowID = (int)row["ID"];
+                if (rowID > index)
                 {
-                    index = maxindex;
+                    index = rowID;
                 }
             }
             index++;
@@ -538,9 +538,9 @@ namespace CredentialSetManager
 
                 DataRow[] relationsDeletedRows = communityRelationsSet.Select("CommunityKey='" + index + "'");
 
-                foreach (DataRow Temptrow in relationsDeletedRows)
+                foreach (DataRow row in relationsDeletedRows)
                 {
-                    communityRelationsSet.Rows.Remove(Temptrow);
+                    communityRelationsSet.Rows.Remove(row);
                 }
                 communityRelationsSet.AcceptChanges();
 
@@ -580,17 +580,17 @@ namespace CredentialSetManager
                         
                 DataRow[] privateDeletedRows = snmp3PrivateSet.Select("CSKey='" + index + "'");
 
-                foreach (DataRow Temptrow in privateDeletedRows)
+                foreach (DataRow row in privateDeletedRows)
                 {
-                    snmp3PrivateSet.Rows.Remove(Temptrow);
+                    snmp3PrivateSet.Rows.Remove(row);
                 }
                 snmp3PrivateSet.AcceptChanges();
 
                 DataRow[] relationsDeletedRows = snmp3RelationsSet.Select("SNMP3CredentialKey='" + index + "'");
 
-                foreach (DataRow Temptrow in relationsDeletedRows)
+                foreach (DataRow row in relationsDeletedRows)
                 {
-                    snmp3RelationsSet.Rows.Remove(Temptrow);
+                    snmp3RelationsSet.Rows.Remove(row);
                 }
                 snmp3RelationsSet.AcceptChanges();
                 return true;
