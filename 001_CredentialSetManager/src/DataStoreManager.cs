@@ -61,11 +61,11 @@ namespace CredentialSetManager
         /// </summary>
         /// <param name="table">Old data</param>
         /// <param name="newData">New Data</param>
-        /// <param name="CommunityAdapter">Adapter configured for the data</param>
+        /// <param name="adapter">Adapter configured for the data</param>
         /// <returns>0 If there was no update, otherwise number greater than 0 indicating the number of rows updated</returns>
-        private int UpdateTable(DataTable table, DataTable newData, OleDbDataAdapter CommunityAdapter)
+        private int UpdateTable(DataTable table, DataTable newData, OleDbDataAdapter adapter)
         {
-            CommunityAdapter.Fill(table);
+            adapter.Fill(table);
 
             foreach (DataRow row in newData.Rows)
             {
@@ -75,7 +75,7 @@ namespace CredentialSetManager
                 table.Rows.Add(newRow);
             }
 
-            int updates = CommunityAdapter.Update(table);
+            int updates = adapter.Update(table);
 
             if (updates > 0)
             {
@@ -199,10 +199,10 @@ namespace CredentialSetManager
             OleDbDataAdapter SNMP3PrivateAdapter = new OleDbDataAdapter(snmpPrivateQuery, connection);
             OleDbDataAdapter SNMP3RelationAdapter = new OleDbDataAdapter(snmpRelationQuery, connection);
 
-            OleDbCommandBuilder communityBuilder = new OleDbCommandBuilder(IPAdapter);
-            OleDbCommandBuilder communityStringsBuilder = new OleDbCommandBuilder(SNMP3GroupAdapter);
-            OleDbCommandBuilder communityRelationsBuilder = new OleDbCommandBuilder(SNMP3PrivateAdapter);
-            OleDbCommandBuilder commRelBuilder = new OleDbCommandBuilder(SNMP3RelationAdapter);
+            OleDbCommandBuilder ipBuilder = new OleDbCommandBuilder(IPAdapter);
+            OleDbCommandBuilder snmp3GroupBuilder = new OleDbCommandBuilder(SNMP3GroupAdapter);
+            OleDbCommandBuilder snmp3PrivateBuilder = new OleDbCommandBuilder(SNMP3PrivateAdapter);
+            OleDbCommandBuilder snmp3RelationBuilder = new OleDbCommandBuilder(SNMP3RelationAdapter);
 
             try
             {
@@ -288,7 +288,7 @@ namespace CredentialSetManager
             OleDbDataAdapter CommunityAdapter = new OleDbDataAdapter(communityStringQuery, connection);
             OleDbDataAdapter CommunityRelationsAdapter = new OleDbDataAdapter(communityRelationsQuery, connection);
 
-            OleDbCommandBuilder communityBuilder = new OleDbCommandBuilder(IPAdapter);
+            OleDbCommandBuilder ipBuilder = new OleDbCommandBuilder(IPAdapter);
             OleDbCommandBuilder communityStringsBuilder = new OleDbCommandBuilder(CommunityAdapter);
             OleDbCommandBuilder communityRelationsBuilder = new OleDbCommandBuilder(CommunityRelationsAdapter);
 
@@ -397,26 +397,26 @@ namespace CredentialSetManager
             String snmpPrivateQuery = "select * from CredentialsSet";
             //2. We call our pseudo constructor  that will give us a fully
             // functional new dataTable
-            DataTable SNMpPrivateTable = RetrieveData(snmpPrivateQuery, "CredentialsSet");
+            DataTable snmpPrivateTable = RetrieveData(snmpPrivateQuery, "CredentialsSet");
 
             //from here, decrypt the columns that need it
             String[] columns = { "AuthenticationPassword", "AuthenticationKey", "PrivatePassword", "PrivateKey" };
 
             for (int i = 0; i < 4; i++)
             {
-                SNMpPrivateTable = DecryptData(SNMpPrivateTable, columns[i]);
+                snmpPrivateTable = DecryptData(snmpPrivateTable, columns[i]);
             }
 
-            SNMpPrivateTable = SetPrivatePrimaryKey(SNMpPrivateTable);
-            return (SNMpPrivateTable);
+            snmpPrivateTable = SetPrivatePrimaryKey(snmpPrivateTable);
+            return (snmpPrivateTable);
         }
 
         public DataTable RetrieveSNMP3RelationsSet()
         {
             //1.  We create the query string
-            String snmpRealtionQ = "select * from SNMP3Relations";
+            String snmpRelationQ = "select * from SNMP3Relations";
             //2. We call our pseudo constructor that will give us a fully functional new dataTable
-            DataTable snmpRelationTable = RetrieveData(snmpRealtionQ, "SNMP3Relations");
+            DataTable snmpRelationTable = RetrieveData(snmpRelationQ, "SNMP3Relations");
 
             snmpRelationTable = SetPrimaryKey(snmpRelationTable);
             return (snmpRelationTable);
@@ -502,8 +502,8 @@ namespace CredentialSetManager
             DataTable snmp3PrivateTable = RetrieveSNMP3PrivateSet();
             DataTable snmp3GroupsTable = RetrieveSNMP3GroupsSet();
 
-            int ipIndex = databaseHelper.GetSNMP3GroupIndexByName(groupName, snmp3GroupsTable);
-            DataRow[] rows = snmp3PrivateTable.Select("CSKey='" + ipIndex + "'");
+            int groupIndex = databaseHelper.GetSNMP3GroupIndexByName(groupName, snmp3GroupsTable);
+            DataRow[] rows = snmp3PrivateTable.Select("CSKey='" + groupIndex + "'");
 
             foreach (DataRow dataRow in rows)
             {
@@ -540,9 +540,9 @@ namespace CredentialSetManager
             }
             else if (IPKey != 0 && SNMP3GroupKey == 0)
             {
-                DialogResult dialogResult_1 = MessageBox.Show(Resources.CredentialsNotDefined, string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                DialogResult dialogResult = MessageBox.Show(Resources.CredentialsNotDefined, string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
-                if (dialogResult_1 == DialogResult.Yes)
+                if (dialogResult == DialogResult.Yes)
                 {
                     SNMP3GroupKey = helper.AddSNMP3GroupName(CSName, accountsTable);
                     helper.AssociateDevicesAndSNMP3Credentials(IPKey, SNMP3GroupKey, relationsTable);
@@ -555,9 +555,9 @@ namespace CredentialSetManager
             }
             else if (IPKey == 0 && SNMP3GroupKey != 0)
             {
-                DialogResult dialogResult_2 = MessageBox.Show(Resources.CredentialsNotDefined, string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                DialogResult dialogResult = MessageBox.Show(Resources.CredentialsNotDefined, string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
-                if (dialogResult_2 == DialogResult.Yes)
+                if (dialogResult == DialogResult.Yes)
                 {
                     IPKey = helper.AddDevice(deviceName, IPTable);
                     helper.AssociateDevicesAndSNMP3Credentials(IPKey, SNMP3GroupKey, relationsTable);
@@ -574,9 +574,9 @@ namespace CredentialSetManager
 
                 if (rows.Length == 0)
                 {
-                    DialogResult dialogResult_3 = MessageBox.Show(Resources.CredentialsNotDefined, string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
+                    DialogResult dialogResult = MessageBox.Show(Resources.CredentialsNotDefined, string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
 
-                    if (dialogResult_3 == DialogResult.Yes)
+                    if (dialogResult == DialogResult.Yes)
                     {
                         helper.AssociateDevicesAndSNMP3Credentials(IPKey, SNMP3GroupKey, relationsTable);
                     }
@@ -720,7 +720,7 @@ namespace CredentialSetManager
                 OleDbDataAdapter CommunityAdapter = new OleDbDataAdapter(communityStringQuery, connection);
                 OleDbDataAdapter CommunityRelationsAdapter = new OleDbDataAdapter(communityRelationsQuery, connection);
 
-                OleDbCommandBuilder communityBuilder = new OleDbCommandBuilder(IPAdapter);
+                OleDbCommandBuilder ipBuilder = new OleDbCommandBuilder(IPAdapter);
                 OleDbCommandBuilder communityStringsBuilder = new OleDbCommandBuilder(CommunityAdapter);
                 OleDbCommandBuilder communityRelationsBuilder = new OleDbCommandBuilder(CommunityRelationsAdapter);
 
@@ -804,7 +804,7 @@ namespace CredentialSetManager
                 OleDbCommandBuilder ipCommand = new OleDbCommandBuilder(IPAdapter);
                 OleDbCommandBuilder SNMP3GroupCommand = new OleDbCommandBuilder(SNMP3GroupAdapter);
                 OleDbCommandBuilder SNMP3PrivateCommand = new OleDbCommandBuilder(SNMP3PrivateAdapter);
-                OleDbCommandBuilder SNMP3Rel = new OleDbCommandBuilder(SNMP3RelationsAdapter);
+                OleDbCommandBuilder SNMP3RelationsCommand = new OleDbCommandBuilder(SNMP3RelationsAdapter);
 
                 try
                 {
@@ -881,8 +881,8 @@ namespace CredentialSetManager
 
             try
             {
-                String sqlDeteteDevice = "delete * from Devices";
-                OleDbCommand oleDbCommandDeleteDevices = new OleDbCommand(sqlDeteteDevice, oleDbConnection);
+                String sqlDeleteDevices = "delete * from Devices";
+                OleDbCommand oleDbCommandDeleteDevices = new OleDbCommand(sqlDeleteDevices, oleDbConnection);
 
                 OleDbCommand oleDbCommandDeleteCommunityStrings = new OleDbCommand("delete * from CommunityStrings", oleDbConnection);
                 OleDbCommand oleDbCommandDeleteCommunityRelations = new OleDbCommand("delete * from CommunityRelations", oleDbConnection);
