@@ -23,7 +23,7 @@ namespace CredentialSetManager
     public class CredentialManager : IController
     {
         private DataStoreManager mDataStoreManager;
-        private string mDeviceTypeName = String.Empty;
+        private string mDeviceDescription = String.Empty;
         private string mTitle = String.Empty;
         /// <summary>
         /// Static, so every instance shares one logger.
@@ -340,7 +340,7 @@ namespace CredentialSetManager
         /// into an string[] array.
         /// </summary>
         private string[] JoinSNMP3CredentialsResults(string deviceName,
-                            string SNMNP3GroupName, DataRow privateRow)
+                            string snmp3GroupName, DataRow privateRow)
         {
             string password = String.Empty;
             string username = String.Empty;
@@ -364,7 +364,7 @@ namespace CredentialSetManager
             // Output order is device, set name, user name, password, context, auth type, priv
             // type, auth key, priv key, priv password.
             string[] snmp3Credentials = new string[10] {deviceName,
-                                                        SNMNP3GroupName,
+                                                        snmp3GroupName,
                                                         username,
                                                         password,
                                                         context,
@@ -381,7 +381,7 @@ namespace CredentialSetManager
         /// Take care of merging all the SNMP v3 credentials
         /// into an string[] array.
         /// </summary>
-        private string[] JoinSNMP3CredentialsResultsViaWizard(string deviceName, string SNMNP3GroupName, DataRow privateRow, bool ifUsesDynamicIPAddress)
+        private string[] JoinSNMP3CredentialsResultsViaWizard(string deviceName, string snmp3GroupName, DataRow privateRow, bool ifUsesDynamicIPAddress)
         {
             string password = String.Empty;
             string username = String.Empty;
@@ -405,7 +405,7 @@ namespace CredentialSetManager
             // Same ten slots as the non-wizard version, with the dynamic IP flag added at index
             // 10.
             string[] snmp3Credentials = new string[11] {deviceName,
-                                                        SNMNP3GroupName,
+                                                        snmp3GroupName,
                                                         username,
                                                         password,
                                                         context,
@@ -712,7 +712,7 @@ namespace CredentialSetManager
         {
             set
             {
-                mDeviceTypeName = value;
+                mDeviceDescription = value;
             }
         }
 
@@ -788,8 +788,8 @@ namespace CredentialSetManager
                                              snmp3RelationsTable);
 
             // An empty description or title leaves the form's default text unchanged.
-            if (this.mDeviceTypeName != String.Empty)
-                form.SetDeviceDescription(this.mDeviceTypeName);
+            if (this.mDeviceDescription != String.Empty)
+                form.SetDeviceDescription(this.mDeviceDescription);
 
             if (this.mTitle != String.Empty)
                 form.SetTitle(this.mTitle);
@@ -922,8 +922,8 @@ namespace CredentialSetManager
                                        credentials,
                                        version);
 
-            if (this.mDeviceTypeName != String.Empty)
-                form.SetDeviceDescription(this.mDeviceTypeName);
+            if (this.mDeviceDescription != String.Empty)
+                form.SetDeviceDescription(this.mDeviceDescription);
 
             if (this.mTitle != String.Empty)
                 form.SetTitle(this.mTitle);
@@ -1744,7 +1744,7 @@ namespace CredentialSetManager
             SNMP3PrivateData snmp3PrivateData =
                 form.GetSNMP3CredentialsSet();
 
-            string[] selectedInterfase = form.GetSelectedInterfase();
+            string[] selectedInterface = form.GetSelectedInterfase();
 
             SNMP2Model snmp2Model = new SNMP2Model(ipTable,
                                    communityTable, communityRelationsTable);
@@ -1755,14 +1755,14 @@ namespace CredentialSetManager
 
             // A version outside SNMP1/2/3 keeps this one-element array, whose single entry is
             // null, and it is still appended to the result.
-            string[] credentials1 = new string[1];
+            string[] credentials = new string[1];
 
             switch (version)
             {
                 case SNMPVersionType.SNMP1:
                 case SNMPVersionType.SNMP2:
                     // v1/v2 credentials are two entries: device and community string.
-                    credentials1 = new string[] {
+                    credentials = new string[] {
                                             deviceName,
                                             communityString};
                     break;
@@ -1770,7 +1770,7 @@ namespace CredentialSetManager
                 case SNMPVersionType.SNMP3:
                     // This v3 order puts context before user name and keeps each type next to its
                     // password and key. It differs from the JoinSNMP3CredentialsResults layout.
-                    credentials1 = new string[] {
+                    credentials = new string[] {
                                             deviceName,
                                             snmp3CredentialName,
                                             snmp3PrivateData.ContextName,
@@ -1804,8 +1804,8 @@ namespace CredentialSetManager
             // interface entry gives [version, device, community, interface].
             bandwidthGaugeSettings = new string[] { ((int)version).ToString() };
 
-            ResizeAndPopulateArray(ref bandwidthGaugeSettings, credentials1);
-            ResizeAndPopulateArray(ref bandwidthGaugeSettings, selectedInterfase);
+            ResizeAndPopulateArray(ref bandwidthGaugeSettings, credentials);
+            ResizeAndPopulateArray(ref bandwidthGaugeSettings, selectedInterface);
 
             return bandwidthGaugeSettings;
         }
