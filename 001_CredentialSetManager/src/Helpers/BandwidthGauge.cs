@@ -182,7 +182,7 @@ namespace CredentialSetManager.Helpers
         public long DiscoverInterfaceSpeed(string interfaceIndex, out bool wereUsed64BitCounters)
 
 		{
-			long spd = 0;
+			long speed = 0;
 
 			mSNMPWrap.SNMPQueryGet(mIpAddress,
 							mCommunity,
@@ -199,14 +199,14 @@ namespace CredentialSetManager.Helpers
                                        null,
                                        mSessionHandle);
 
-		        long.TryParse(mSNMPWrap.ResponseOIDs[0].Value, out spd);
+		        long.TryParse(mSNMPWrap.ResponseOIDs[0].Value, out speed);
 
                 wereUsed64BitCounters = false;
 			} // End If inner
 			else
 			{
-				long.TryParse (mSNMPWrap.ResponseOIDs[0].Value, out spd);
-				spd *= 1000000;
+				long.TryParse (mSNMPWrap.ResponseOIDs[0].Value, out speed);
+				speed *= 1000000;
 
                 mSNMPWrap.SNMPQueryGet(mIpAddress,
                                        mCommunity,
@@ -219,7 +219,7 @@ namespace CredentialSetManager.Helpers
                         (!string.IsNullOrEmpty(mSNMPWrap.ResponseOIDs[0].Value)));
 			} // End inner else
 
-			return spd;
+			return speed;
 		} // End DiscoverInterfaceSpeed
 
         /// <summary>
@@ -283,24 +283,24 @@ namespace CredentialSetManager.Helpers
                             mSupportsifAlias = true;
                         }
                     }
-                    string oidFunctionallity = string.Empty;
+                    string supportedOids = string.Empty;
                     if (mSupportsifDesc)
                     {
-                        oidFunctionallity = IfDescrOid + mFirstIndex + ",";
+                        supportedOids = IfDescrOid + mFirstIndex + ",";
                     }
                     if (mSupportsifOperStatus)
                     {
-                        oidFunctionallity = oidFunctionallity + IfOperStatusOid + mFirstIndex + ",";
+                        supportedOids = supportedOids + IfOperStatusOid + mFirstIndex + ",";
                     }
                     if (mSupportsifAlias)
                     {
-                        oidFunctionallity = oidFunctionallity + IfAliasOid + mFirstIndex + ",";
+                        supportedOids = supportedOids + IfAliasOid + mFirstIndex + ",";
                     }
                     mSNMPWrap.SNMPQueryMany(true, 
                                     "Interfaces", 
                                     mCommunity,
                                     mIpAddress,
-                                    oidFunctionallity.Split(','),
+                                    supportedOids.Split(','),
                                     SWQueryTypeEnum.swGetQueryType,
                                     mSNMPVersion,
                                     null,

@@ -63,7 +63,7 @@ namespace CredentialSetManager.Models
 			}
 		}
 
-		protected bool ISCrypted { get { return mIsCrypted; } }
+		protected bool IsCrypted { get { return mIsCrypted; } }
 
 		public DataTable IPaddress { get { return mIP; } }
 
