@@ -624,8 +624,8 @@ namespace CredentialSetManager
         {
             // Eight slots that start empty, so a cancelled dialog returns eight empty strings
             // rather than null.
-            string[] temp = new string[8];
-            for (int i = 0; i < 8; i++)
+            string[] temp = new string[PrivateDataCount.DataCount];
+            for (int i = 0; i < PrivateDataCount.DataCount; i++)
             {
                 temp[i] = String.Empty;
             }

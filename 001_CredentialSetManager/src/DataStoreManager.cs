@@ -497,7 +497,7 @@ namespace CredentialSetManager
         {
             DatabaseHelper databaseHelper = new DatabaseHelper();
 
-            string[] listOfSNMP3 = new string[8];
+            string[] listOfSNMP3 = new string[PrivateDataCount.DataCount];
 
             DataTable snmp3PrivateTable = RetrieveSNMP3PrivateSet();
             DataTable snmp3GroupsTable = RetrieveSNMP3GroupsSet();
@@ -507,7 +507,7 @@ namespace CredentialSetManager
 
             foreach (DataRow dataRow in rows)
             {
-                for (int j = 0; j < 8; j++)
+                for (int j = 0; j < PrivateDataCount.DataCount; j++)
                 {
                     listOfSNMP3[j] = (string)(dataRow.ItemArray[j + 2]);
                 }

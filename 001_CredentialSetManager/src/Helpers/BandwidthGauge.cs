@@ -122,13 +122,13 @@ namespace CredentialSetManager.Helpers
         {
             AdjustIPAddress();
 
-            mSNMPWrap.SNMPQueryGet(mIpAddress, mCommunity, "1.3.6.1.2.1.1.2.0", mSNMPVersion, null, mSessionHandle, false, "Wizard");
+            mSNMPWrap.SNMPQueryGet(mIpAddress, mCommunity, OIDConstant.OID_sysObjectID, mSNMPVersion, null, mSessionHandle, false, "Wizard");
             if ((mSNMPWrap.ResponseErrorNumber != 0) || (mSNMPWrap.ResponseOIDs[0].Value == string.Empty))
             {
                 if (mSNMPVersion == (int)SNMPVersionType.SNMP2)
                 {
                     mSNMPVersion = (int)SNMPVersionType.SNMP1;
-                    mSNMPWrap.SNMPQueryGet(mIpAddress, mCommunity, "1.3.6.1.2.1.1.2.0", mSNMPVersion, null, mSessionHandle, false, "Wizard");
+                    mSNMPWrap.SNMPQueryGet(mIpAddress, mCommunity, OIDConstant.OID_sysObjectID, mSNMPVersion, null, mSessionHandle, false, "Wizard");
                     if ((mSNMPWrap.ResponseErrorNumber != 0) || (mSNMPWrap.ResponseOIDs[0].Value == string.Empty))
                     {
                         return false;
@@ -139,7 +139,7 @@ namespace CredentialSetManager.Helpers
                     return false;
                 }
             } // End If.
-            if (mSNMPWrap.ResponseOIDs[0].Value.IndexOf("1.3.6.1.4.1.311.") != -1)
+            if (mSNMPWrap.ResponseOIDs[0].Value.IndexOf(OIDConstant.Windows_OID) != -1)
             {
                 mSelectedInterface.PollInterval = 15;
             }
@@ -147,7 +147,7 @@ namespace CredentialSetManager.Helpers
             {
                 mSelectedInterface.PollInterval = mDefaultPollInterval;
             }
-            mSNMPWrap.SNMPQueryGet(mIpAddress, mCommunity, "1.3.6.1.2.1.1.5.0", mSNMPVersion, null, mSessionHandle, false, "Wizard");
+            mSNMPWrap.SNMPQueryGet(mIpAddress, mCommunity, OIDConstant.OID_sysName, mSNMPVersion, null, mSessionHandle, false, "Wizard");
             mSelectedInterface.SysName = mSNMPWrap.ResponseOIDs[0].Value;
             return true;
         } // End ValidateDevice
@@ -163,7 +163,7 @@ namespace CredentialSetManager.Helpers
             mSupportsifOperStatus = false;
             mSNMPWrap.SNMPQueryGet(mIpAddress,
                             mCommunity,
-                            "1.3.6.1.2.1.2.1.0",
+                            OIDConstant.OID_ifNumber,
                             mSNMPVersion,
                             null, mSessionHandle, true, "ifCount");
             mSNMPWrap.SNMPQueryGetNext(mIpAddress,
