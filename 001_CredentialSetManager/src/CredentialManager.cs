@@ -62,8 +62,7 @@ namespace CredentialSetManager
         /// <returns>DataTable.</returns>
         protected DataTable RetrieveIPSet()
         {
-            DataTable dataTable = mDataStoreManager.RetrieveIPSet();
-            return dataTable;
+            return mDataStoreManager.RetrieveIPSet();
         }
 
         /// <summary>
@@ -72,8 +71,7 @@ namespace CredentialSetManager
         /// <returns>DataTable.</returns>
         protected DataTable RetrieveCommunitySet()
         {
-            DataTable dataTable = mDataStoreManager.RetrieveCommunitySet();
-            return dataTable;
+            return mDataStoreManager.RetrieveCommunitySet();
         }
 
         /// <summary>
@@ -83,8 +81,7 @@ namespace CredentialSetManager
         /// <returns>DataTable</returns>
         protected DataTable RetrieveSNMP3GroupsSet()
         {
-            DataTable dataTable = mDataStoreManager.RetrieveSNMP3GroupsSet();
-            return dataTable;
+            return mDataStoreManager.RetrieveSNMP3GroupsSet();
         }
 
         /// <summary>
@@ -94,8 +91,7 @@ namespace CredentialSetManager
         /// <returns>DataTable.</returns>
         protected DataTable RetrieveSNMP3PrivateSet()
         {
-            DataTable dataTable = mDataStoreManager.RetrieveSNMP3PrivateSet();
-            return dataTable;
+            return mDataStoreManager.RetrieveSNMP3PrivateSet();
         }
 
         /// <summary>
@@ -104,8 +100,7 @@ namespace CredentialSetManager
         /// <returns>DataTable.</returns>
         protected DataTable RetrieveSNMP3RelationsSet()
         {
-            DataTable dataTable = mDataStoreManager.RetrieveSNMP3RelationsSet();
-            return dataTable;
+            return mDataStoreManager.RetrieveSNMP3RelationsSet();
         }
 
         /// <summary>
@@ -114,8 +109,7 @@ namespace CredentialSetManager
         /// <returns>DataTable.</returns>
         protected DataTable RetrieveCommunityRelationsSet()
         {
-            DataTable dataTable = mDataStoreManager.RetrieveCommunityRelationsSet();
-            return dataTable;
+            return mDataStoreManager.RetrieveCommunityRelationsSet();
         }
 
         /// <summary>
@@ -437,8 +431,7 @@ namespace CredentialSetManager
         public string[] GetTop5Devices()
         {
             // The number and order of the entries are decided by the data store.
-            string[] top5Devices = mDataStoreManager.GetTop5Devices();
-            return top5Devices;
+            return mDataStoreManager.GetTop5Devices();
         }
 
         /// <summary>
@@ -448,10 +441,7 @@ namespace CredentialSetManager
         /// <returns>string[].</returns>
         public string[] GetCommunityByDevice(string deviceName)
         {
-            string[] communityData = mDataStoreManager.
-                GetCommunityByDevice(deviceName);
-
-            return communityData;
+            return mDataStoreManager.GetCommunityByDevice(deviceName);
         }
 
         /// <summary>
@@ -461,10 +451,7 @@ namespace CredentialSetManager
         /// <returns>string[].</returns>
         public string[] GetSNMP3CredentialsByDevice(string deviceName)
         {
-            string[] snmp3Data = mDataStoreManager.
-                GetSNMP3CredentialsByDevice(deviceName);
-
-            return snmp3Data;
+            return mDataStoreManager.GetSNMP3CredentialsByDevice(deviceName);
         }
 
         /// <summary>
@@ -473,10 +460,7 @@ namespace CredentialSetManager
         /// </summary>
         public string[] GetSNMP3PrivateData(string groupName)
         {
-            string[] groups = mDataStoreManager.
-                GetSNMP3PrivateData(groupName);
-
-            return groups;
+            return mDataStoreManager.GetSNMP3PrivateData(groupName);
         }
 
         /// <summary>
@@ -610,10 +594,7 @@ namespace CredentialSetManager
         /// </summary>
         public bool StoreSNMP2Credentials(string deviceName, string communityString)
         {
-            bool result = mDataStoreManager.
-                StoreSNMP2Credentials(deviceName, communityString);
-
-            return result;
+            return mDataStoreManager.StoreSNMP2Credentials(deviceName, communityString);
         }
 
         /// <summary>
@@ -699,10 +680,7 @@ namespace CredentialSetManager
         /// </summary>
         public bool StoreSNMP3Credentials(string[] SNMP3Credentials)
         {
-            bool result = mDataStoreManager.
-                StoreSNMP3Credentials(SNMP3Credentials);
-
-            return result;
+            return mDataStoreManager.StoreSNMP3Credentials(SNMP3Credentials);
         }
 
         /// <summary>

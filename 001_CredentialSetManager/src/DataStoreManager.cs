@@ -120,9 +120,7 @@ namespace CredentialSetManager
         {
             foreach (DataRow row in dt.Rows)
             {
-                string temp = (String)row[columnName];
-                String encryptedString = CryptString(temp);
-                row[columnName] = encryptedString;
+                row[columnName] = CryptString((String)row[columnName]);
             }
 
             dt.AcceptChanges();
@@ -136,9 +134,7 @@ namespace CredentialSetManager
         {
             foreach (DataRow row in dt.Rows)
             {
-                String temp = (String)row[columnName];
-                String decryptedString = DecryptString(temp);
-                row[columnName] = decryptedString;
+                row[columnName] = DecryptString((String)row[columnName]);
             }
 
             dt.AcceptChanges();
@@ -456,7 +452,6 @@ namespace CredentialSetManager
             DataTable communities = RetrieveCommunitySet();
 
             DataTable communitiesIndex = databaseHelper.GetCommunitiesByDeviceID(ipIndex, relations, communities);
-            int count = communitiesIndex.Rows.Count;
 
             foreach (DataRow dataRow in communitiesIndex.Rows)
             {
@@ -482,7 +477,6 @@ namespace CredentialSetManager
             DataTable credentialGroups = RetrieveSNMP3GroupsSet();
 
             DataTable groupIndex = databaseHelper.GetSNMP3GroupByDeviceID(ipIndex, relations, credentialGroups);
-            int count = groupIndex.Rows.Count;
 
             foreach (DataRow dataRow in groupIndex.Rows)
             {

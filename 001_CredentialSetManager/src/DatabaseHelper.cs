@@ -175,8 +175,7 @@ namespace CredentialSetManager
         public DataRow[] GetSNMP3PrivateData(string groupName, DataTable SNMP3GroupNameSet, DataTable privateDataSet)
         {
             int snmp3GroupIndex = GetSNMP3GroupIndexByName(groupName, SNMP3GroupNameSet);
-            DataRow[] rows = privateDataSet.Select("CSKey='" + snmp3GroupIndex + "'");
-            return rows;
+            return privateDataSet.Select("CSKey='" + snmp3GroupIndex + "'");
         }
         
         /// <summary>
@@ -204,8 +203,7 @@ namespace CredentialSetManager
         /// <returns></returns>
         public int GetCommunityIndexByName(string dataName, DataTable table)
         {
-            int index = GetIndexByName(dataName, table, "CommunityString");
-            return index;
+            return GetIndexByName(dataName, table, "CommunityString");
         }
 
         /// <summary>
@@ -216,8 +214,7 @@ namespace CredentialSetManager
         /// <returns></returns>
         public int GetSNMP3GroupIndexByName(string dataName, DataTable table)
         {
-            int index = GetIndexByName(dataName, table, "CredentialSetName");
-            return index;
+            return GetIndexByName(dataName, table, "CredentialSetName");
         }
 
         /// <summary>
@@ -249,8 +246,7 @@ namespace CredentialSetManager
         /// </returns>
         public bool IsCommunityPresent(string communityString, DataTable communitySet)
         {
-            bool result = IsDataPresent(communityString, communitySet, "CommunityString");
-            return result;
+            return IsDataPresent(communityString, communitySet, "CommunityString");
         }
 
         /// <summary>
@@ -263,8 +259,7 @@ namespace CredentialSetManager
         /// </returns>
         public bool IsSNMP3CredentialNamePresent(string credentialName, DataTable credentialNameSet)
         {
-            bool result = IsDataPresent(credentialName, credentialNameSet, "CredentialSetName");
-            return result;
+            return IsDataPresent(credentialName, credentialNameSet, "CredentialSetName");
         }
 
         /// <summary>

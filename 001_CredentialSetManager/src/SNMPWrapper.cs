@@ -637,7 +637,7 @@ namespace CredentialSetManager
         /// <param name="sessionHandle">The session handle.</param>
         private V3SessionHandle CopyHandle(V3SessionHandleClass sessionHandle)
         {
-            var handle = new V3SessionHandleClass()
+            return new V3SessionHandleClass()
             {
                 Username = sessionHandle.Username,
                 ContextName = sessionHandle.ContextName,
@@ -648,7 +648,6 @@ namespace CredentialSetManager
                 PrivacyKey = sessionHandle.PrivacyKey,
                 PrivacyType = sessionHandle.PrivacyType
             };
-            return handle;
         } // End Copy Session Handle
 
   		/// <summary>
@@ -656,7 +655,7 @@ namespace CredentialSetManager
 		/// </summary>
 		public static V3SessionHandleClass GetSessionHandle(SNMP3PrivateData privateData)
 		{
-            var handle = new V3SessionHandleClass()
+            return new V3SessionHandleClass()
             {
                 Username = privateData.UserName,
                 ContextName = privateData.ContextName,
@@ -675,7 +674,6 @@ namespace CredentialSetManager
                                          ? SWPrivEnum.swPrivAES
                                          : SWPrivEnum.swPrivDES)
             };
-            return handle;
 		}
 
 	} // End Class
