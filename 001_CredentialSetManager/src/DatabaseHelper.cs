@@ -94,9 +94,7 @@ namespace CredentialSetManager
         /// <param name="SNMP3Relations">The SNMP3 relations.</param>
         public void AssociateDevicesAndSNMP3Credentials(int indexIP, int indexSNMP3Credential, DataTable SNMP3Relations)
         {
-            int SNMP3RelationsID = 0;
-
-            SNMP3RelationsID = FindMaxIDFromTable(SNMP3Relations);
+            int SNMP3RelationsID = FindMaxIDFromTable(SNMP3Relations);
 
             SNMP3Relations.Rows.Add(SNMP3RelationsID, indexIP, indexSNMP3Credential);
         }
@@ -371,8 +369,7 @@ namespace CredentialSetManager
                 return -1;
             }
 
-            int index = 0;
-            index = AddCommunityString(communityString, communitySet);
+            int index = AddCommunityString(communityString, communitySet);
             AddRelations(IPKey, index, communityRelationsSet);
             mLogger.Info(string.Format(Properties.Resources.TheCommunityStringWasAdded, communityString));
             return index;
@@ -407,8 +404,7 @@ namespace CredentialSetManager
         /// <returns></returns>
         public int AddRelations(int deviceKey, int credentialKey, DataTable relationsSet)
         {
-            int index = 0;
-            index = FindMaxIDFromTable(relationsSet);
+            int index = FindMaxIDFromTable(relationsSet);
 
             relationsSet.Rows.Add(index, deviceKey, credentialKey);
 
@@ -423,8 +419,7 @@ namespace CredentialSetManager
         /// <returns></returns>
         public int AddSNMP3GroupName(string SNMP3GroupName, DataTable SNMP3GroupNameSet)
         {
-            int index = 0;
-            index = FindMaxIDFromTable(SNMP3GroupNameSet);
+            int index = FindMaxIDFromTable(SNMP3GroupNameSet);
             SNMP3GroupNameSet.Rows.Add(index, SNMP3GroupName);
 
             return index;
@@ -438,8 +433,7 @@ namespace CredentialSetManager
         /// <returns></returns>
         public int AddCommunityString(string communityString, DataTable communitySet)
         {
-            int index = 0;
-            index = FindMaxIDFromTable(communitySet);
+            int index = FindMaxIDFromTable(communitySet);
             communitySet.Rows.Add(index, communityString);
 
             return index;
@@ -454,8 +448,7 @@ namespace CredentialSetManager
         /// <returns></returns>
         public int AddSNMP3PrivateData(string[] data, DataTable privateDataSet, DataTable SNMP3GroupNameSet)
         {
-            int index = 0;
-            index = FindMaxIDFromTable(privateDataSet);
+            int index = FindMaxIDFromTable(privateDataSet);
             int SNMP3GroupIndex = GetSNMP3GroupIndexByName(data[1], SNMP3GroupNameSet);
 
             privateDataSet.Rows.Add(index, SNMP3GroupIndex, data[2], data[3], data[4], data[5], data[6], data[7], data[8], data[9]);
@@ -471,8 +464,7 @@ namespace CredentialSetManager
         /// <returns></returns>
         public int AddDevice(string device, DataTable IPSet)
         {
-            int index = 0;
-            index = FindMaxIDFromTable(IPSet);
+            int index = FindMaxIDFromTable(IPSet);
             if (CredentialSetTest.IsIP(device))
             {
                 IPSet.Rows.Add(index, device, string.Empty);
