@@ -202,7 +202,7 @@ namespace CredentialSetManager
         }
 
         /// <summary>
-        /// This method returns a string array containing the the
+        /// This method returns a string array containing the
         /// specified SNMP3 credentials
         /// </summary>
         private string[] BuildSNMP3CredentialsSetViaWizard(string deviceName,
@@ -264,7 +264,7 @@ namespace CredentialSetManager
         }
 
         /// <summary>
-        /// This method returns a string array containing the the
+        /// This method returns a string array containing the
         /// specified SNMP3 credentials
         /// </summary>
         private string[] BuildSNMP3CredentialsSet(string deviceName,
@@ -435,7 +435,7 @@ namespace CredentialSetManager
         }
 
         /// <summary>
-        /// This method gets the Comunity data for the specified device
+        /// This method gets the Community data for the specified device
         /// and returns it as a string[].
         /// </summary>
         /// <returns>string[].</returns>
@@ -455,7 +455,7 @@ namespace CredentialSetManager
         }
 
         /// <summary>
-        /// This method gets the SNMP3 PrivateData setfor the specified
+        /// This method gets the SNMP3 PrivateData set for the specified
         /// group name returns it as a string[].
         /// </summary>
         public string[] GetSNMP3PrivateData(string groupName)

@@ -594,8 +594,8 @@ namespace CredentialSetManager
                                _VAL_TYPES oidType)
         {
             // We must use new properties to avoid threading issues in the
-            // controled .Net assembly. Otherwise, we will get an unspecific
-            // assembly exception a the very first time we try to make a
+            // controlled .Net assembly. Otherwise, we will get an unspecific
+            // assembly exception the very first time we try to make a
             // threaded SNMP call.
             var request = new SNMPRequestClass()
             {

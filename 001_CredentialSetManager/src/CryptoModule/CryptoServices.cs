@@ -9,7 +9,7 @@ using CredentialSetManager.CryptoModule;
 namespace CredentialSetManager.CryptoModule
 {
     /// <summary>
-    /// This is a class for encrypting data usign DES algorithm.
+    /// This is a class for encrypting data using DES algorithm.
     /// </summary>
     class CryptoServices
     {
@@ -151,7 +151,7 @@ namespace CredentialSetManager.CryptoModule
 
         #endregion
 
-        #region MD5 algoritm
+        #region MD5 algorithm
         /// <summary>
         /// Checks the MD5 string to hash.
         /// </summary>
