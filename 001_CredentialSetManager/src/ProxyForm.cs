@@ -6,7 +6,7 @@ using CredentialSetManager.Helpers;
 namespace CredentialSetManager
 {
     /// <summary>
-    /// The form behind Interop.ProxyForm: every member runs the matching CredentialManager job. The
+    /// The form behind Interop.ProxyForm: every member runs the matching CredentialManager method. The
     /// preferences and lists set here are handed to the next Show...Settings call, whose settings the
     /// Retrieve... members return.
     /// </summary>

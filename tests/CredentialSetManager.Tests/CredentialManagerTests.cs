@@ -10,7 +10,7 @@ using Xunit;
 namespace CredentialSetManager.Tests
 {
     /// <summary>
-    /// One test a job of CredentialManager, called as the analyzer calls it, with the dialogs driven.
+    /// Tests of CredentialManager's public methods, called as the analyzer calls them, with the dialogs driven.
     /// </summary>
     public class CredentialManagerTests : DialogDriver
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace CredentialSetManager.Tests
 {
     /// <summary>
-    /// The settings jobs as the COM host runs them through Interop.ProxyForm: preferences and lists set
+    /// The settings dialogs as the COM host runs them through Interop.ProxyForm: preferences and lists set
     /// first, the dialog shown, its settings retrieved.
     /// </summary>
     public class ProxyFormTests : DialogDriver
