@@ -605,10 +605,10 @@ namespace CredentialSetManager
         {
             // Eight slots that start empty, so a cancelled dialog returns eight empty strings
             // rather than null.
-            string[] temp = new string[PrivateDataCount.DataCount];
+            string[] privateDataValues = new string[PrivateDataCount.DataCount];
             for (int i = 0; i < PrivateDataCount.DataCount; i++)
             {
-                temp[i] = String.Empty;
+                privateDataValues[i] = String.Empty;
             }
 
             AddPrivateData form = new AddPrivateData();
@@ -623,9 +623,9 @@ namespace CredentialSetManager
 
                 // Layout: 0 user, 1 context, 2 auth password, 3 auth type, 4 auth key, 5 privacy
                 // password, 6 privacy type, 7 privacy key.
-                temp[0] = privateData.UserName;
-                temp[1] = privateData.ContextName;
-                temp[2] = privateData.AuthenticationPassword;
+                privateDataValues[0] = privateData.UserName;
+                privateDataValues[1] = privateData.ContextName;
+                privateDataValues[2] = privateData.AuthenticationPassword;
                 // Any auth type other than SHA1 or MD5 becomes "NoAuthentication".
                 if (privateData.AuthenticationType ==
                         AuthenticationTypes.SHA1)
@@ -641,9 +641,9 @@ namespace CredentialSetManager
                 {
                     authType = "NoAuthentication";
                 }
-                temp[3] = authType;
-                temp[4] = privateData.AuthenticationKey;
-                temp[5] = privateData.PrivacyPassword;
+                privateDataValues[3] = authType;
+                privateDataValues[4] = privateData.AuthenticationKey;
+                privateDataValues[5] = privateData.PrivacyPassword;
                 // Any privacy type other than AES or DES falls into the last branch.
                 if (privateData.PrivacyType ==
                         PrivacyTypes.AES)
@@ -659,12 +659,12 @@ namespace CredentialSetManager
                 {
                     privType = "NoAuthentication";
                 }
-                temp[6] = privType;
-                temp[7] = privateData.PrivacyKey;
-                return temp;
+                privateDataValues[6] = privType;
+                privateDataValues[7] = privateData.PrivacyKey;
+                return privateDataValues;
             }
             else
-                return temp;
+                return privateDataValues;
         }
 
         /// <summary>
