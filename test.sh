@@ -16,10 +16,12 @@ cleanup() { for pid in "${STARTED[@]}"; do kill "$pid" 2>/dev/null; done; }
 trap cleanup EXIT
 
 if [ -z "${DISPLAY:-}" ]; then
-    Xvfb :97 -screen 0 1280x1024x24 -nolisten tcp >/dev/null 2>&1 &
+    # Xvfb takes a free display and writes its number once it accepts clients.
+    XVFB_DISPLAY=$(mktemp)
+    Xvfb -displayfd 3 -screen 0 1280x1024x24 -nolisten tcp 3>"$XVFB_DISPLAY" >/dev/null 2>&1 &
     STARTED+=($!)
-    export DISPLAY=:97
-    sleep 1
+    for i in $(seq 40); do [ -s "$XVFB_DISPLAY" ] && break; sleep 0.25; done
+    export DISPLAY=:$(cat "$XVFB_DISPLAY")
 fi
 export MONO_IOMAP=all
 
@@ -30,7 +32,7 @@ if ! snmpd_ours; then
     pid=$(cat /run/snmpd.pid 2>/dev/null)
     [ -n "$pid" ] && [ "$(cat /proc/$pid/comm 2>/dev/null)" = snmpd ] && kill "$pid" && sleep 1
     SNMPD_DIR=$(mktemp -d)
-    SNMP_PERSISTENT_DIR="$SNMPD_DIR" /usr/sbin/snmpd -f -Lf "$SNMPD_DIR/snmpd.log" -C -c "$PWD/stubs/snmpd/snmpd.conf" -p "$SNMPD_DIR/snmpd.pid" &
+    SNMP_PERSISTENT_DIR="$SNMPD_DIR" /usr/sbin/snmpd -f -Lf "$SNMPD_DIR/snmpd.log" -C -c "$PWD/stubs/snmpd/snmpd.conf" -p "$SNMPD_DIR/snmpd.pid" >/dev/null 2>&1 &
     STARTED+=($!)
     for i in 1 2 3 4 5 6 7 8 9 10; do snmpd_ours && break; sleep 0.5; done
     snmpd_ours || echo "snmpd does not answer on 127.0.0.1:161, see $SNMPD_DIR/snmpd.log"
@@ -41,7 +43,11 @@ passed=0
 failed=0
 for dll in tests/*.Tests/bin/Release/*.Tests.dll; do
     log=$(mktemp)
-    mono "$RUNNER" "$dll" -noshadow -nologo 2>&1 | tee "$log"
+    # Into a file, not a pipe, and bounded: a runner that does not end after its summary dumps its threads
+    # (SIGQUIT) and is stopped, and nothing it leaves behind holds this script's output open.
+    timeout -s QUIT -k 20 600 mono "$RUNNER" "$dll" -noshadow -nologo >"$log" 2>&1
+    case $? in 124|137) echo "$dll: the runner did not end within 600 s" >>"$log" ;; esac
+    cat "$log"
     summary=$(grep -E "Total: [0-9]+, Errors: [0-9]+, Failed: [0-9]+" "$log" | tail -1)
     if [ -z "$summary" ]; then
         failed=$((failed + 1))
