@@ -16,11 +16,11 @@ cleanup() { for pid in "${STARTED[@]}"; do kill "$pid" 2>/dev/null; done; }
 trap cleanup EXIT
 
 if [ -z "${DISPLAY:-}" ]; then
-    # Xvfb takes a free display and writes its number once it accepts clients.
+    # Xvfb takes a free display, writes its number once it accepts clients and never resets between them.
     XVFB_DISPLAY=$(mktemp)
-    Xvfb -displayfd 3 -screen 0 1280x1024x24 -nolisten tcp 3>"$XVFB_DISPLAY" >/dev/null 2>&1 &
+    Xvfb -displayfd 3 -noreset -screen 0 1280x1024x24 -nolisten tcp 3>"$XVFB_DISPLAY" >/dev/null 2>&1 &
     STARTED+=($!)
-    for i in $(seq 40); do [ -s "$XVFB_DISPLAY" ] && break; sleep 0.25; done
+    for i in $(seq 40); do [ -s "$XVFB_DISPLAY" ] && xdpyinfo -display ":$(cat "$XVFB_DISPLAY")" >/dev/null 2>&1 && break; sleep 0.25; done
     export DISPLAY=:$(cat "$XVFB_DISPLAY")
 fi
 export MONO_IOMAP=all
